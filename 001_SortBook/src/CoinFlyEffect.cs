@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+class CoinFlyEffect
+{
+    internal static void Play(UnityAction animaEnd)
+    {
+        GameObject pop = PopUp.Show(PopUpType.CoinFlyEffect);
+        CoinGenerator coin = UIPopExtension.GetUIController<CoinGenerator>(pop);
+        coin.Init(1, 0, animaEnd, null);
+    }
+}

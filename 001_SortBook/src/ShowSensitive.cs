@@ -1,0 +1,22 @@
+/*
+ * Writes the slider's current value into the Text on this GameObject as "Sensitive:value". It
+ * changes only when Show is called.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShowSensitive : MonoBehaviour
+{
+    [SerializeField] Slider slider;
+    Text t;
+    void Awake()
+    {
+        // Requires a Text on the same GameObject.
+        t = GetComponent<Text>();
+    }
+    public void Show()
+    {
+        t.text = string.Format("Sensitive:{0}", slider.value);
+    }
+    
+}
