@@ -5,7 +5,7 @@ class CoinFlyEffect
 {
     internal static void Play(UnityAction animaEnd)
     {
-        GameObject pop = PopUp.Show(PopUpType.CoinFlyEffect);
+        var pop = PopUp.Show(PopUpType.CoinFlyEffect);
         CoinGenerator coin = UIPopExtension.GetUIController<CoinGenerator>(pop);
         coin.Init(1, 0, animaEnd, null);
     }

@@ -40,7 +40,7 @@ public class DayAccountUI : MonoBehaviour
     public void OnClickNextDay()
     {
         DayAccount.Instance.Set2NextDay();
-        SortBook.UIRoot.Instance.Transit2MainUI();
+        SortBook.UIRoot.Instance.Transit2MainUI(null);
         PopUp.HideRollingMoney();
     }
     public void ShowNextDay()

@@ -108,12 +108,12 @@ public class SceneryUI : MonoBehaviour
     }
 
 
-    internal Tuple<int, LocalizedString> CurDecoInfo()
+    internal (int cost, LocalizedString name) CurDecoInfo()
     {
         int cur = SaveData.playerData.DecorationAmount;
 
         cur = Mathf.Clamp(cur, 0, moneyLvUp.Count - 1);
-        return Tuple.Create(moneyLvUp[cur].Price(), moneyLvUp[cur].ObjName());
+        return (moneyLvUp[cur].Price(), moneyLvUp[cur].ObjName());
     }
 
     internal bool CurUpgradeIsRole()

@@ -1,0 +1,61 @@
+// Stand-in for the phone's screen and finger on Unity UI: `click` presses a button by its object's name, and `look`
+// lists what the renderer would show (texts, buttons, collider centres in screen pixels) instead of drawing it.
+using System.Linq;
+using System.Text;
+using Doozy.Engine.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public static partial class Player
+    {
+        // Presses the active button whose object is named so: a Unity UI Button's onClick or a Doozy UIButton's callbacks.
+        public static string Click(string name)
+        {
+            foreach (GameObject go in Engine.Roots().SelectMany(r => r.Walk(false)).Where(g => g.name == name).ToList())
+            {
+                UIButton doozy = go.GetComponent<UIButton>();
+                UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
+                if (doozy == null && button == null) continue;
+                if (doozy != null && (!doozy.enabled || !doozy.OnClick.Enabled) || button != null && (!button.enabled || !button.interactable))
+                    return $"refused: button {name} is disabled";
+                button?.onClick.Invoke();
+                doozy?.Click();
+                Frame();
+                return $"clicked {name}";
+            }
+            return $"refused: no active button {name}";
+        }
+
+        public static string Look()
+        {
+            Camera cam = Camera.main;
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("scene " + SceneManager.GetActiveScene().name);
+            foreach (GameObject go in Engine.Roots().SelectMany(r => r.Walk(false)))
+            {
+                var parts = new System.Collections.Generic.List<string>();
+                foreach (Component c in go.components)
+                {
+                    if (c is Behaviour b && !b.enabled) continue;
+                    switch (c)
+                    {
+                        case UnityEngine.UI.Text t when t.text != "": parts.Add("text \"" + Flat(t.text) + "\""); break;
+                        case TMPro.TextMeshPro tm when tm.text != "": parts.Add("text \"" + Flat(tm.text) + "\""); break;
+                        case UnityEngine.UI.Button bt: parts.Add(bt.interactable ? "button" : "button (disabled)"); break;
+                        case UIButton ub: parts.Add(ub.OnClick.Enabled ? "button" : "button (disabled)"); break;
+                        case BoxCollider box when cam != null:
+                            Vector3 p = cam.WorldToScreenPoint(box.transform.TransformPoint(box.center));
+                            parts.Add($"at {p.x:F0} {p.y:F0}");
+                            break;
+                    }
+                }
+                if (parts.Count > 0) sb.AppendLine("  " + PathOf(go) + ": " + string.Join(", ", parts));
+            }
+            return sb.ToString();
+        }
+
+        static string Flat(string text) => text.Replace("\r", "").Replace("\n", "\\n");
+    }
+}

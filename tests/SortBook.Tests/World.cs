@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SortBook.Tests
+{
+    /// <summary>Each test starts from a fresh engine world with its own PLAYER_DATA folder.</summary>
+    public abstract class World : IDisposable
+    {
+        protected readonly string DataFolder;
+
+        protected World()
+        {
+            DataFolder = Path.Combine(Path.GetTempPath(), "sortbook-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataFolder);
+            Environment.SetEnvironmentVariable("PLAYER_DATA", DataFolder);
+            Host.Player.Reset();
+        }
+
+        public virtual void Dispose()
+        {
+            Host.Player.Reset();
+            try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+        }
+    }
+}
