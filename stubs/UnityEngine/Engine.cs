@@ -104,12 +104,13 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        // One frame of Unity's loop: Start for the newly enabled, Update, coroutines and invokes, other stand-ins, then destroys.
+        // One frame of Unity's loop: a requested scene load, Start for the newly enabled, Update, coroutines and invokes, other stand-ins, then destroys.
         internal static void Frame(float dt)
         {
             deltaTime = dt;
             time += dt;
             frameCount++;
+            SceneManagement.SceneManager.LoadRequested();
             foreach (MonoBehaviour mb in ActiveBehaviours())
             {
                 if (mb.started || mb.destroyed || !mb.isActiveAndEnabled) continue;
@@ -271,7 +272,8 @@ namespace UnityEngine
                         co.waitFor = () => op.isDone;
                         return;
                     default:
-                        co.waitFor = null;
+                        int frame = Engine.frameCount;
+                        co.waitFor = () => Engine.frameCount > frame;
                         return;
                 }
             }

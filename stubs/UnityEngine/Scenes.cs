@@ -1,5 +1,5 @@
-// Stand-in for Unity's scene management: scenes are builders the start registers by name; loading one destroys every
-// object not kept by DontDestroyOnLoad, then runs the builder. LoadSceneAsync reaches 0.9 and waits for allowSceneActivation.
+// Stand-in for Unity's scene management: scenes are builders the start registers by name; loading one (at the start of the
+// next frame) destroys every object not kept by DontDestroyOnLoad, then runs the builder. LoadSceneAsync reaches 0.9 and waits for allowSceneActivation.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,6 +38,7 @@ namespace UnityEngine.SceneManagement
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static readonly List<AsyncOperation> pending = new List<AsyncOperation>();
         static Scene active = new Scene { name = "", buildIndex = -1 };
+        static int requested = -1;
         static bool hooked;
 
         internal static void Register(string name, Action build)
@@ -52,7 +53,20 @@ namespace UnityEngine.SceneManagement
         internal static void Forget()
         {
             active = new Scene { name = "", buildIndex = -1 };
+            requested = -1;
             pending.Clear();
+        }
+
+        // A requested scene replaces the current one at the start of the next frame, as in Unity.
+        internal static void LoadRequested()
+        {
+            if (requested < 0) return;
+            int index = requested;
+            requested = -1;
+            foreach (GameObject root in Engine.Roots())
+                if (!root.keepOnLoad) Engine.DestroyNow(root);
+            active = new Scene { name = scenes[index].name, buildIndex = index };
+            scenes[index].build();
         }
 
         public static Scene GetActiveScene() => active;
@@ -67,10 +81,7 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene '" + asked + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            foreach (GameObject root in Engine.Roots())
-                if (!root.keepOnLoad) Engine.DestroyNow(root);
-            active = new Scene { name = scenes[index].name, buildIndex = index };
-            scenes[index].build();
+            requested = index;
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)

@@ -151,7 +151,13 @@ namespace UnityEngine
         internal static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
 
         internal static void Register(string path, Object asset) => registered[path] = asset;
-        internal static void Forget() => loaded.Clear();
+        // Unloads every asset, so that the game's cached references to them compare equal to null and load again.
+        internal static void Forget()
+        {
+            foreach (Object asset in loaded.Values.Concat(registered.Values)) asset.destroyed = true;
+            loaded.Clear();
+            registered.Clear();
+        }
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
