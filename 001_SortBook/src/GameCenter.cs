@@ -67,6 +67,6 @@ public class GameCenter : MonoBehaviour
     }
     public static void OpenLeaderboard()
     {
-
+        Social.ShowLeaderboardUI();
     }
 }

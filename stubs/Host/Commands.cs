@@ -41,7 +41,7 @@ namespace Host
                 {
                     case "wait":
                         float seconds = Num(w[1]);
-                        if (paced) RealTimeWait(seconds); else Wait(seconds);
+                        Wait(seconds, paced);
                         output.WriteLine($"waited {seconds.ToString(CultureInfo.InvariantCulture)} s");
                         return false;
                     case "tap":
@@ -61,13 +61,11 @@ namespace Host
                         output.WriteLine($"pressed key {key}");
                         return false;
                     case "focus":
-                        Broadcast("OnApplicationFocus", w[1] == "on");
-                        Frame();
+                        Focus(w[1] == "on");
                         output.WriteLine($"focus {w[1]}");
                         return false;
                     case "pause":
-                        Broadcast("OnApplicationPause", w[1] == "on");
-                        Frame();
+                        Pause(w[1] == "on");
                         output.WriteLine($"pause {w[1]}");
                         return false;
                     case "look":
@@ -92,8 +90,14 @@ namespace Host
             }
         }
 
-        static void RealTimeWait(float seconds)
+        // Runs the frames of the given time; in real time, paced at the target frame rate, when asked.
+        public static void Wait(float seconds, bool realTime)
         {
+            if (!realTime)
+            {
+                Wait(seconds);
+                return;
+            }
             float frame = 1f / Math.Max(1, Application.targetFrameRate);
             Stopwatch clock = Stopwatch.StartNew();
             for (float t = 0; t < seconds - 1e-4f; t += frame)
@@ -158,7 +162,13 @@ namespace Host
         }
 
         public static void Focus(bool on) { Broadcast("OnApplicationFocus", on); Frame(); }
-        public static void Pause(bool on) { Broadcast("OnApplicationPause", on); Frame(); }
+        // A phone writes PlayerPrefs out when the app goes to the background, as Unity does there.
+        public static void Pause(bool on)
+        {
+            Broadcast("OnApplicationPause", on);
+            if (on) PlayerPrefs.Save();
+            Frame();
+        }
 
         public static void Quit()
         {

@@ -10,6 +10,8 @@ namespace Host
     {
         public const float FrameTime = 1f / 60f;
 
+        static Player() => TimeServer.Start();
+
         public static void RegisterScene(string name, Action build) => SceneManager.Register(name, build);
 
         // An asset object: it has no life cycle until it is instantiated.

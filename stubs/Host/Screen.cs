@@ -18,8 +18,7 @@ namespace Host
                 UIButton doozy = go.GetComponent<UIButton>();
                 UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
                 if (doozy == null && button == null) continue;
-                if (doozy != null && (!doozy.enabled || !doozy.OnClick.Enabled) || button != null && (!button.enabled || !button.interactable))
-                    return $"refused: button {name} is disabled";
+                if (!Pressable(doozy, button)) return $"refused: button {name} is disabled";
                 button?.onClick.Invoke();
                 doozy?.Click();
                 Frame();
@@ -43,18 +42,23 @@ namespace Host
                     {
                         case UnityEngine.UI.Text t when t.text != "": parts.Add("text \"" + Flat(t.text) + "\""); break;
                         case TMPro.TextMeshPro tm when tm.text != "": parts.Add("text \"" + Flat(tm.text) + "\""); break;
-                        case UnityEngine.UI.Button bt: parts.Add(bt.interactable ? "button" : "button (disabled)"); break;
-                        case UIButton ub: parts.Add(ub.OnClick.Enabled ? "button" : "button (disabled)"); break;
+                        case SpriteRenderer sr when sr.sprite != null: parts.Add("sprite " + sr.sprite.name); break;
                         case BoxCollider box when cam != null:
                             Vector3 p = cam.WorldToScreenPoint(box.transform.TransformPoint(box.center));
                             parts.Add($"at {p.x:F0} {p.y:F0}");
                             break;
                     }
                 }
+                UIButton doozy = go.GetComponent<UIButton>();
+                UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
+                if (doozy != null || button != null) parts.Insert(0, Pressable(doozy, button) ? "button" : "button (disabled)");
                 if (parts.Count > 0) sb.AppendLine("  " + PathOf(go) + ": " + string.Join(", ", parts));
             }
             return sb.ToString();
         }
+
+        static bool Pressable(UIButton doozy, UnityEngine.UI.Button button)
+            => (doozy == null || doozy.enabled && doozy.OnClick.Enabled) && (button == null || button.enabled && button.interactable);
 
         static string Flat(string text) => text.Replace("\r", "").Replace("\n", "\\n");
     }

@@ -56,20 +56,22 @@ namespace UnityEngine
             remove { updated -= value; }
         }
 
-        internal static void Load()
+        static Dictionary<string, JsonElement> Read()
         {
             string file = Path.Combine(DataFolder.Path, "remote-settings.json");
-            values = File.Exists(file)
+            return File.Exists(file)
                 ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))
                 : new Dictionary<string, JsonElement>();
+        }
+
+        internal static void Load()
+        {
+            values = Read();
             updated?.Invoke();
         }
 
-        static bool TryGet(string key, out JsonElement v)
-        {
-            if (values == null) { v = default; return false; }
-            return values.TryGetValue(key, out v);
-        }
+        // The settings last fetched are there from the start, as Unity keeps them between runs.
+        static bool TryGet(string key, out JsonElement v) => (values ??= Read()).TryGetValue(key, out v);
         public static int GetInt(string key, int defaultValue) => TryGet(key, out JsonElement v) && v.TryGetInt32(out int i) ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue) => TryGet(key, out JsonElement v) && v.TryGetSingle(out float f) ? f : defaultValue;
         public static string GetString(string key, string defaultValue) => TryGet(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;

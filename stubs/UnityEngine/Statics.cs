@@ -88,7 +88,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Values[key] = JsonSerializer.SerializeToElement(value);
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void Save()
-            => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true }));
+            => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
