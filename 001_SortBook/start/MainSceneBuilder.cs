@@ -33,7 +33,7 @@ namespace SortBook.Start
             scenery.Set("upgradeEffect", effect).Set("layerInterval", 10)
                 .Set("moneyLvUp", new List<UpgradeThing> { Decoration(shop, "Lamp", "Deco/Lamp", 100, 1, 0), role,
                     Decoration(shop, "Plant", "Deco/Plant", 300, 2, 0), role, Decoration(shop, "Rug", "Deco/Rug", 800, 3, 0) })
-                .Set("furnitrueRwdLvUp", new List<UpgradeThing> { Decoration(shop, "Clock", "Deco/Clock", 0, 101, 1),
+                .Set("furnitrueRwdLvUp", new List<UpgradeThing> { Decoration(shop, "Clock", "Deco/Clock", 0, 101, 0),
                     Decoration(shop, "Painting", "Deco/Painting", 0, 102, 2) });
 
             GameObject desk = Build.Root("Desk", 0, -1);
@@ -43,7 +43,7 @@ namespace SortBook.Start
             deskBooks.Set("books", customers);
 
             GameObject account = Build.Root("DayAccount");
-            account.Add<Animator>();
+            account.Add<Animator>().runtimeAnimatorController = Controllers.DayAccount();
             account.Add<DayAccount>();
 
             GameObject canvas = Build.Root("Canvas");
@@ -96,6 +96,7 @@ namespace SortBook.Start
 
             root.Set("mainUI", mainUI).Set("_dbMgr", deskBooks).Set("dayAccountUI", accountUI).Set("playerAsset", playerAsset)
                 .Set("loading", loading).Set("gh", graph).Set("tutMask", tutMask);
+            SceneScripts.AddToMain(cam);
             Build.Done();
         }
 
@@ -114,7 +115,7 @@ namespace SortBook.Start
         static DeskRole Role(GameObject shop, Camera cam)
         {
             GameObject go = Build.Child(shop, "DeskRole", 0, 1);
-            go.Add<Animator>();
+            go.Add<Animator>().runtimeAnimatorController = Controllers.DeskRole();
             GameObject body = Build.Child(go, "Skeleton");
             body.Add<MeshRenderer>();
             SkeletonAnimation skeleton = body.Add<SkeletonAnimation>();

@@ -14,7 +14,14 @@ namespace SortBook.Start
         {
             Host.Player.RegisterScene("Loading", LoadingSceneBuilder.Make);
             Host.Player.RegisterScene("MainScene", MainSceneBuilder.Make);
+            Host.Player.RegisterScene("GameScene", GameSceneBuilder.Make);
+            Host.Player.RegisterScene("APSDK_LaunchScene", SdkScenes.Launch);
+            Host.Player.RegisterScene("APSDK_PubTestScene", SdkScenes.PubTest);
+            Host.Player.RegisterScene("APSDK_ADTestScene", SdkScenes.AdTest);
+            Host.Player.RegisterScene("Samples", SamplesScene.Make);
+            GamePrefabs.Register();
             Prefabs.Register();
+            DayPrefabs.Register();
         }
 
         public static void Main(string[] args)
