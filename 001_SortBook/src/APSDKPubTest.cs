@@ -98,12 +98,12 @@ public class APSDKPubTest : MonoBehaviour
 		log("redeemFailed, redeemCode:" + arg1 + ", errorCode: " + arg2 + ", errorMsg: " + arg3);
 	}
 	
-	void APPub_PaySuccess(string iapID, string obj)
+	void APPub_PaySuccess(string obj, string iapID)
 	{
 		log("paySuccess: iapID: " + iapID + ", orderID: " + obj);
 	}
 	
-	void APPub_PayFailed(string iapID, string arg1, int arg2, string arg3)
+	void APPub_PayFailed(string arg1, string iapID, int arg2, string arg3)
 	{
 		log("payfailed: iapID: " + iapID + ", orderID:" + arg1 + ", errorCode: " + arg2 + ", errorMsg: " + arg3);
 	}

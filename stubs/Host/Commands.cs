@@ -176,7 +176,8 @@ namespace Host
             PlayerPrefs.Save();
         }
 
-        // What Unity's UnitySendMessage does for a native plug-in: the named method of the object's scripts gets the text.
+        // What Unity's UnitySendMessage does for a native plug-in: the named method of the object's scripts gets the text
+        // (a method without a parameter ignores it, as SendMessage allows).
         public static string Send(string objectName, string method, string text)
         {
             GameObject go = GameObject.Find(objectName);
@@ -184,6 +185,7 @@ namespace Host
             int called = 0;
             foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
                 if (Messages.Has(mb, method, 1)) { Messages.Send(mb, method, text); called++; }
+                else if (Messages.Has(mb, method, 0)) { Messages.Send(mb, method); called++; }
             if (called == 0) return $"refused: {objectName} has no method {method}";
             Frame();
             return $"sent {method}({text}) to {objectName}";

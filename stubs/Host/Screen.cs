@@ -1,5 +1,6 @@
 // Stand-in for the phone's screen and finger on Unity UI: `click` presses a button by its object's name, and `look`
 // lists what the renderer would show (texts, buttons, collider centres in screen pixels) instead of drawing it.
+using System;
 using System.Linq;
 using System.Text;
 using Doozy.Engine.UI;
@@ -11,16 +12,25 @@ namespace Host
     public static partial class Player
     {
         // Presses the active button whose object is named so: a Unity UI Button's onClick or a Doozy UIButton's callbacks.
+        // Where popups hold buttons of that name, the finger meets the one drawn on top: the popup shown last.
         public static string Click(string name)
         {
-            foreach (GameObject go in Engine.Roots().SelectMany(r => r.Walk(false)).Where(g => g.name == name).ToList())
+            var named = Engine.Roots().SelectMany(r => r.Walk(false)).Where(g => g.name == name).ToList();
+            foreach (GameObject go in named.Where(InPopup).Reverse().Concat(named.Where(g => !InPopup(g))).ToList())
             {
                 UIButton doozy = go.GetComponent<UIButton>();
                 UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
                 if (doozy == null && button == null) continue;
                 if (!Pressable(doozy, button)) return $"refused: button {name} is disabled";
-                button?.onClick.Invoke();
-                doozy?.Click();
+                try
+                {
+                    button?.onClick.Invoke();
+                    doozy?.Click();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e); // as Unity's event system does, the exception is logged and the app goes on
+                }
                 Frame();
                 return $"clicked {name}";
             }
@@ -55,6 +65,13 @@ namespace Host
                 if (parts.Count > 0) sb.AppendLine("  " + PathOf(go) + ": " + string.Join(", ", parts));
             }
             return sb.ToString();
+        }
+
+        static bool InPopup(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (t.gameObject.GetComponent<UIPopup>() != null) return true;
+            return false;
         }
 
         static bool Pressable(UIButton doozy, UnityEngine.UI.Button button)

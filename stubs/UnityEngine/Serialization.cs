@@ -38,9 +38,11 @@ namespace UnityEngine
     {
         public static string ToJson(object obj) => obj == null ? "" : Write(obj).ToJsonString();
 
+        // Like Unity, it needs no parameterless constructor: without one the object starts uninitialized.
         public static T FromJson<T>(string json)
         {
-            object obj = Activator.CreateInstance(typeof(T), true);
+            object obj = typeof(T).IsValueType || typeof(T).GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(typeof(T), true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(T));
             FromJsonOverwrite(json, obj);
             return (T)obj;
         }

@@ -17,6 +17,9 @@ namespace SortBook.Tests
             Directory.CreateDirectory(DataFolder);
             Environment.SetEnvironmentVariable("PLAYER_DATA", DataFolder);
             Host.Player.Reset();
+            // The SDK's events are static: handlers of earlier tests' scripts (some never unsubscribe) must not hear this one.
+            foreach (System.Reflection.FieldInfo f in typeof(ElvoTro.APSDK).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
         }
 
         public virtual void Dispose()
