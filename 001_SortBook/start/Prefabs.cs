@@ -1,6 +1,6 @@
 /*
  * The prefabs the game instantiates by name: the popups under Popups/<name> (their labels and buttons listed in the
- * order the scripts fill and wire them) and the tip under GameTips/Tip.
+ * order the scripts fill and wire them, or set on the script's fields) and the tip under GameTips/Tip.
  */
 using Doozy.Engine.UI;
 using UnityEngine;
@@ -38,6 +38,21 @@ namespace SortBook.Start
                 popup.Data.Buttons.Add(Build.Button(go, "Close", null));
             });
 
+            Build.Popup("Setting", (go, popup) =>
+            {
+                PopupSetting setting = go.Add<PopupSetting>();
+                setting.Set("open", Build.Art("UI/switch_on")).Set("close", Build.Art("UI/switch_off"))
+                    .Set("openColor", "5FB85A").Set("closeColor", "D9534F")
+                    .Set("languageText", Build.Text(Build.Button(go, "Language", setting, "OnClickChangeLanguage").gameObject, "LanguageName"))
+                    .Set("verison", Build.Text(go, "Version"));
+                Switch(go, setting, "Music", "music");
+                Switch(go, setting, "Sound", "sound");
+                Switch(go, setting, "Vibrate", "vibrate");
+                Build.Button(go, "Restore", setting, "OnClickRestorePurchase");
+                Build.Button(go, "MoreGame", setting, "OnClickMoreGame");
+                Build.Button(go, "Close", popup, "Hide");
+            });
+
             GameObject tip = Host.Player.MakePrefab("Tip", go =>
             {
                 GameObject text = Build.Child(go, "Text");
@@ -46,6 +61,15 @@ namespace SortBook.Start
                 show.clip = show.AddClip("show", 1.5f).Event(1.5f, "hide");
             });
             Host.Player.RegisterResource("GameTips/Tip", tip);
+        }
+
+        /// <summary>A settings switch: a button whose image shows on or off, with its On and Off labels.</summary>
+        static void Switch(GameObject popup, PopupSetting setting, string name, string field)
+        {
+            GameObject button = Build.Button(popup, name, setting, "OnClick" + name).gameObject;
+            button.Add<Image>();
+            setting.Set(field, button.Add<Button>()).Set(field + "OpenText", Build.Text(button, "On", "On"))
+                .Set(field + "CloseText", Build.Text(button, "Off", "Off"));
         }
 
         /// <summary>A speech bubble: its first child holds the message label, which PopUIBubble places beside the character.</summary>

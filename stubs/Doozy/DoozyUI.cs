@@ -216,6 +216,9 @@ namespace Doozy.Engine.UI
             });
         }
 
+        // What a close button inside the popup calls by name (a call by name passes no argument).
+        public void Hide() => Hide(false);
+
         // Hides the popup, which destroys it; the popup queue moves on to the next one.
         public void Hide(bool instantAction = false)
         {

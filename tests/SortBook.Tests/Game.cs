@@ -17,15 +17,15 @@ namespace SortBook.Tests
 
         protected string Prefs => File.ReadAllText(Path.Combine(DataFolder, "playerprefs.json"));
 
-        /// <summary>Writes a save as a earlier run would have left it, before the game starts.</summary>
-        protected void SavedGame(int day, int money, bool tutorialDone = true, int level = 1)
+        /// <summary>Writes a save as a earlier run would have left it, before the game starts (closed minutesAway ago).</summary>
+        protected void SavedGame(int day, int money, bool tutorialDone = true, int level = 1, double minutesAway = 0)
         {
             string data = "{\"CurDay\":" + day + ",\"CurDayLevel\":" + level + ",\"Money\":" + money + ",\"FinishTut\":" + Json(tutorialDone)
                           + ",\"FinishUpgradeTut\":" + Json(tutorialDone) + ",\"RwdDecorationIDs\":[]}";
             File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), System.Text.Json.JsonSerializer.Serialize(new System.Collections.Generic.Dictionary<string, object>
             {
                 ["PLAYER_DATA"] = data,
-                ["offLine_Time_Stamp"] = System.DateTime.Now.ToString(),
+                ["offLine_Time_Stamp"] = System.DateTime.Now.AddMinutes(-minutesAway).ToString(),
                 ["TimeChecker::LoginTime"] = System.DateTime.Now.DayOfYear,
             }));
             Host.Player.Reset();
