@@ -36,6 +36,7 @@ public class PopupGovRwd : MonoBehaviour
     /// hides.
     /// </summary>
     bool hasDeliverRwd = false;
+    int openMoney;
     void Awake()
     {
         // The popup's button is the give-up path: it hides the popup, forfeits the reward, shows
@@ -70,9 +71,7 @@ public class PopupGovRwd : MonoBehaviour
         open.SetActive(true);
         close.SetActive(false);
         getRwdImage.sprite = yellow;
-        // The amount shown comes from Context.GetGovRwd, and the delivery step reads it again
-        // rather than caching it.
-        int openMoney = Context.GetGovRwd();
+        openMoney = Context.GetGovRwd();
         uiPopup.Data.SetLabelsTexts(new string[] { openMoney.ToString() });
         closeObj.SetActive(false);
         adIcon.SetActive(false);
@@ -88,7 +87,7 @@ public class PopupGovRwd : MonoBehaviour
             SortBook.UIRoot.Instance.UpdateUIData();
             SortBook.UIRoot.Instance.ShowNextDayBtn();
             DayAccount.Instance.GetGovRwd();
-            PopUp.ShowRollingMoney(Context.GetGovRwd(), false);
+            PopUp.ShowRollingMoney(openMoney, false);
             return;
         }
         // The first-time path skips the ad and records its use only after opening, so it is free

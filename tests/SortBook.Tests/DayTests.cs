@@ -38,7 +38,7 @@ namespace SortBook.Tests
             int least = VariabelSet.Instance.sz_0_10 * Context.CurDayDifficulty() + VariabelSet.Instance.sz_1_200;
             Assert.InRange(shown, least, least + 49);
             Host.Player.Click("Open");
-            Assert.InRange(SaveData.playerData.Money, 100 + least, 100 + least + 49);
+            Assert.Equal(100 + shown, SaveData.playerData.Money);
             Assert.NotNull(WaitFor("NextDay"));
         }
 
@@ -62,6 +62,7 @@ namespace SortBook.Tests
         public void NextDayResetsTheDayTotalAndLaysOutTheNewDaysCustomers()
         {
             EndDay(1, 0, 40);
+            SaveData.playerData.FinishUpgradeTut = false;
             Assert.NotNull(WaitFor("NextDay", 5));
             Assert.Null(GameObject.Find("shiZhengJiangLi(Clone)"));
             Assert.Null(GameObject.Find("juanJiaJu(Clone)"));
@@ -72,6 +73,22 @@ namespace SortBook.Tests
             Assert.Equal(LevelEntities.Instance.GetBigLevel(2).levels.Count,
                 UnityEngine.Object.FindObjectOfType<DeskBookMgr>().GetComponentsInChildren<DeskBook>().Length);
             Assert.Equal("MainUI", UnityEngine.Object.FindObjectOfType<Doozy.Engine.Nody.GraphController>().CurrentNodeName);
+
+            Assert.NotNull(GameObject.Find("TutorialMask"));
+            Host.Player.Click("Upgrade");
+            Assert.Null(GameObject.Find("TutorialMask"));
+        }
+
+        [Fact]
+        public void TheTutorialRunsFromTheFirstBubbleToFinishedAcrossBothScenes()
+        {
+            Boot();
+            Host.Player.Wait(0.5f);
+            Assert.Equal(I2.Loc.LocalizationManager.GetTermTranslation(Resources.Load<TutorialDialogSet>("ConfigSets/TutorialDialogSet").dialog[0].mTerm),
+                TextOf("Message"));
+            for (float t = 0; t < 30 && !SaveData.playerData.FinishTut; t += Host.Player.FrameTime) Host.Player.Frame();
+            Assert.True(SaveData.playerData.FinishTut);
+            Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
         }
     }
 }
