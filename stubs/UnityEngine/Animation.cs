@@ -51,6 +51,15 @@ namespace UnityEngine
     {
         public float time;
         public string functionName;
+
+        // Calls the scripts of the object for each event whose time lies in (from, to], while the clip or state still plays.
+        internal static void Fire(GameObject target, List<AnimationEvent> events, float from, float to, Func<bool> stillPlaying)
+        {
+            foreach (AnimationEvent e in events.ToList())
+                if (e.time > from && e.time <= to && stillPlaying())
+                    foreach (MonoBehaviour mb in target.components.OfType<MonoBehaviour>().ToList())
+                        Messages.Send(mb, e.functionName);
+        }
     }
 
     public class AnimatorState
@@ -207,10 +216,7 @@ namespace UnityEngine
         void FireEvents(float from, float to)
         {
             AnimatorState s = current;
-            foreach (AnimationEvent e in s.events.ToList())
-                if (e.time > from && e.time <= to && current == s)
-                    foreach (MonoBehaviour mb in gameObject.components.OfType<MonoBehaviour>().ToList())
-                        Messages.Send(mb, e.functionName);
+            AnimationEvent.Fire(gameObject, s.events, from, to, () => current == s);
         }
     }
 
@@ -301,10 +307,7 @@ namespace UnityEngine
         void Fire(float from, float to)
         {
             AnimationClip c = playing;
-            foreach (AnimationEvent e in c.events.ToList())
-                if (e.time > from && e.time <= to && playing == c)
-                    foreach (MonoBehaviour mb in gameObject.components.OfType<MonoBehaviour>().ToList())
-                        Messages.Send(mb, e.functionName);
+            AnimationEvent.Fire(gameObject, c.events, from, to, () => playing == c);
         }
     }
 
