@@ -1,5 +1,5 @@
-// Stand-in for the small part of Unity IAP's API (UnityEngine.Purchasing) that a store wrapper with Init, Buy and Restore
-// calls, backed by BillingStandIn, a store with nobody paying: initialising succeeds (at once) with the products the
+// Stand-in for the small part of Unity IAP's API (UnityEngine.Purchasing) that the game's IAP class calls (Init, Buy,
+// Restore), backed by BillingStandIn, a store with nobody paying: initialising succeeds (at once) with the products the
 // builder lists, every purchase answers OnPurchaseFailed(PaymentDeclined), and a restore finds nothing (its callback
 // answers false). Only when a test sets BillingStandIn.Paid do purchases go through ProcessPurchase and a restore
 // replay the non-consumables and answer true.
@@ -13,24 +13,18 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult { Complete, Pending }
 
-    public enum PurchaseFailureReason
-    {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined,
-        DuplicateTransaction, Unknown
-    }
+    public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { NoProductsAvailable }
 
     public class ProductDefinition
     {
         public string id { get; }
-        public string storeSpecificId { get; }
         public ProductType type { get; }
 
         public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
-            storeSpecificId = id;
             this.type = type;
         }
     }
@@ -38,28 +32,11 @@ namespace UnityEngine.Purchasing
     public class Product
     {
         public ProductDefinition definition { get; }
-        public bool availableToPurchase => true;
-        public bool hasReceipt => receipt != null;
-        public string receipt { get; internal set; }
-        public string transactionID { get; internal set; }
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
         }
-    }
-
-    public class ProductCollection
-    {
-        readonly List<Product> products;
-
-        internal ProductCollection(List<Product> products)
-        {
-            this.products = products;
-        }
-
-        public Product[] all => products.ToArray();
-        public Product WithID(string id) => products.FirstOrDefault(p => p.definition.id == id);
     }
 
     public class PurchaseEventArgs
@@ -82,10 +59,7 @@ namespace UnityEngine.Purchasing
 
     public interface IStoreController
     {
-        ProductCollection products { get; }
-        void InitiatePurchase(Product product);
         void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreExtension { }
@@ -93,11 +67,6 @@ namespace UnityEngine.Purchasing
     public interface IExtensionProvider
     {
         T GetExtension<T>() where T : IStoreExtension;
-    }
-
-    public interface IAppleExtensions : IStoreExtension
-    {
-        void RestoreTransactions(Action<bool> callback);
     }
 
     public interface IGooglePlayStoreExtensions : IStoreExtension
@@ -110,7 +79,9 @@ namespace UnityEngine.Purchasing
     public class StandardPurchasingModule : IPurchasingModule
     {
         static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
+
         StandardPurchasingModule() { }
+
         public static StandardPurchasingModule Instance() => instance;
     }
 
@@ -133,9 +104,8 @@ namespace UnityEngine.Purchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (listener == null) throw new ArgumentNullException(nameof(listener));
-            Debug.Log("UnityPurchasing.Initialize " + string.Join(",", builder?.products.Select(p => p.id) ?? Enumerable.Empty<string>()));
-            if (builder == null || builder.products.Count == 0)
+            Debug.Log("UnityPurchasing.Initialize " + string.Join(",", builder.products.Select(p => p.id)));
+            if (builder.products.Count == 0)
             {
                 listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
                 return;
@@ -151,42 +121,28 @@ namespace UnityEngine.Purchasing
         // When true, purchases succeed and restores replay the non-consumables bought (for tests only; default false).
         public static bool Paid;
 
-        internal sealed class Store : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
+        internal sealed class Store : IStoreController, IExtensionProvider, IGooglePlayStoreExtensions
         {
             readonly IStoreListener listener;
-            readonly List<Product> list;
-            int transactions;
+            readonly List<Product> products;
 
             internal Store(IStoreListener listener, List<ProductDefinition> definitions)
             {
                 this.listener = listener;
-                list = definitions.Select(d => new Product(d)).ToList();
-                products = new ProductCollection(list);
+                products = definitions.Select(d => new Product(d)).ToList();
             }
 
-            public ProductCollection products { get; }
-
-            public void InitiatePurchase(string productId) => InitiatePurchase(products.WithID(productId));
-
-            public void InitiatePurchase(Product product)
+            public void InitiatePurchase(string productId)
             {
-                Debug.Log("BillingStandIn: purchase " + (product?.definition.id ?? "<unknown>") + (Paid ? " paid" : " unpaid"));
-                if (product == null || !list.Contains(product))
-                {
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
-                    return;
-                }
-                if (!Paid)
-                {
+                Debug.Log("BillingStandIn: purchase " + productId + (Paid ? " paid" : " unpaid"));
+                Product product = products.FirstOrDefault(p => p.definition.id == productId);
+                if (product == null)
+                    listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
+                else if (!Paid)
                     listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                    return;
-                }
-                product.transactionID = "standin-" + (++transactions);
-                product.receipt = "{\"Store\":\"BillingStandIn\",\"TransactionID\":\"" + product.transactionID + "\"}";
-                listener.ProcessPurchase(new PurchaseEventArgs(product));
+                else
+                    listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
-
-            public void ConfirmPendingPurchase(Product product) => Debug.Log("BillingStandIn: confirm " + product?.definition.id);
 
             public T GetExtension<T>() where T : IStoreExtension => this is T t ? t : default;
 
@@ -196,12 +152,8 @@ namespace UnityEngine.Purchasing
             {
                 Debug.Log("BillingStandIn: restore" + (Paid ? " paid" : " unpaid"));
                 if (Paid)
-                    foreach (Product p in list.Where(p => p.definition.type != ProductType.Consumable))
-                    {
-                        p.transactionID ??= "standin-restored-" + p.definition.id;
-                        p.receipt ??= "{\"Store\":\"BillingStandIn\",\"TransactionID\":\"" + p.transactionID + "\"}";
+                    foreach (Product p in products.Where(p => p.definition.type != ProductType.Consumable))
                         listener.ProcessPurchase(new PurchaseEventArgs(p));
-                    }
                 callback?.Invoke(Paid);
             }
         }
