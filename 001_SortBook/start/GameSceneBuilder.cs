@@ -13,10 +13,7 @@ namespace SortBook.Start
     {
         internal static void Make()
         {
-            GameObject camObj = Build.Root("Main Camera");
-            camObj.tag = "MainCamera";
-            camObj.transform.localPosition = new Vector3(0, 0, -10);
-            Camera cam = camObj.Add<Camera>();
+            Camera cam = Build.Camera();
 
             Build.Root("BookCase").Add<BookCaseManager>();
             GameObject shelf = Build.Root("BooksUIManager");

@@ -17,12 +17,9 @@ namespace SortBook.Start
     {
         internal static void Make()
         {
-            GameObject camObj = Build.Root("Main Camera", 0, 0);
-            camObj.tag = "MainCamera";
-            camObj.transform.localPosition = new Vector3(0, 0, -10);
-            Camera cam = camObj.Add<Camera>();
+            Camera cam = Build.Camera();
 
-            camObj.Add<ReloadSceneOnKeyDown>();
+            cam.gameObject.Add<ReloadSceneOnKeyDown>();
 
             GameObject shop = Build.Root("Shop");
             SceneryUI scenery = shop.Add<SceneryUI>();

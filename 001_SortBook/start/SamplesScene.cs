@@ -13,10 +13,7 @@ namespace SortBook.Start
     {
         internal static void Make()
         {
-            GameObject camObj = Build.Root("Main Camera");
-            camObj.tag = "MainCamera";
-            camObj.transform.localPosition = new Vector3(0, 0, -10);
-            camObj.Add<Camera>();
+            GameObject camObj = Build.Camera().gameObject;
             camObj.Add<PostProcessExample>().PostProcessMat = Build.Load<Material>("Materials/PostProcess");
 
             GameObject mover = Build.Root("Mover");
