@@ -54,6 +54,7 @@ namespace SortBook.Start
             effects.Add<ComboEffectCtr>().Set("comboEffect", Build.Child(effects, "Combo").Add<SkeletonGraphic>())
                 .Set("readygoEffect", Build.Child(effects, "ReadyGo").Add<SkeletonGraphic>())
                 .Set("accountAnimation", Build.Child(effects, "Account").Add<SkeletonGraphic>());
+            Build.Child(canvas, "PopupCanvas").Add<RectTransform>();
 
             SceneScripts.AddToGame(cam);
             Build.Done();

@@ -1,6 +1,6 @@
 /*
  * The Loading scene: the objects that live through the whole run (the game loop with its level manager and audio, and
- * the canvas holding the scene transition, the tutorial and the popups), and the loading bar that leads into MainScene.
+ * the canvas holding the scene transition and the tutorial), and the loading bar that leads into MainScene.
  */
 using System.Reflection;
 using UnityEngine;
@@ -30,7 +30,6 @@ namespace SortBook.Start
             clips.AddClip("SceneTransitionIdle", 0.1f);
             fade.Add<SceneTransition>().Set("m_animation", clips);
             Build.Child(canvas, "Tutorial").Add<Tutorial>().Set("dialogs", Build.Load<TutorialDialogSet>("ConfigSets/TutorialDialogSet"));
-            Build.Child(canvas, "PopupCanvas").Add<RectTransform>();
 
             GameObject loading = Build.Root("Loading");
             Slider bar = Build.Child(loading, "LoadingBar").Add<Slider>();

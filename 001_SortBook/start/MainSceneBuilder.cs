@@ -86,6 +86,7 @@ namespace SortBook.Start
             loading.SetActive(false);
             GameObject tutMask = Build.Child(canvas, "TutorialMask");
             tutMask.SetActive(false);
+            Build.Child(canvas, "PopupCanvas").Add<RectTransform>();
 
             GraphController graph = canvas.Add<GraphController>();
             graph.AddNode("None").AddNode("MainUI", mainUIView).AddNode("UpgradeView", upgradeUIView).AddNode("DayAccount", accountUIView);

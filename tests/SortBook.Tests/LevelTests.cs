@@ -121,6 +121,18 @@ namespace SortBook.Tests
             Assert.Null(GameObject.Find("Double"));
         }
 
+        [Fact]
+        public void TheAccountPopupGoesWithTheGameSceneOnMainMenu()
+        {
+            StartLevel(1);
+            Host.Player.Key(KeyCode.E);
+            PackAndTape();
+            Assert.Equal("clicked MainMenu", Host.Player.Click("MainMenu"));
+            Host.Player.Wait(4);
+            Assert.Equal("MainScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.DoesNotContain("Finished(Clone)", Screen);
+        }
+
         [Theory]
         [InlineData(1, false, false, false)]
         [InlineData(2, false, false, true)]
