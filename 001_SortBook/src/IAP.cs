@@ -20,12 +20,17 @@ public class IAP : MonoBehaviour
 
     internal static void RestorePurchase(System.Action<bool> restoreSuccess)
     {
+        System.Action<bool> answered = result =>
+        {
+            SortBook.UIRoot.Instance.SetActiveLoading(false);
+            restoreSuccess?.Invoke(result);
+        };
         if (extensions == null)
         {
-            restoreSuccess?.Invoke(false);
+            answered(false);
             return;
         }
-        extensions.GetExtension<IGooglePlayStoreExtensions>().RestoreTransactions(restoreSuccess);
+        extensions.GetExtension<IGooglePlayStoreExtensions>().RestoreTransactions(answered);
     }
 
     internal static void BuyRemoveAd(System.Action buyRemoveAD)
@@ -59,6 +64,7 @@ public class IAP : MonoBehaviour
         public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
         {
             Debug.Log("IAP purchase failed: " + product?.definition.id + " " + failureReason);
+            SortBook.UIRoot.Instance.SetActiveLoading(false);
         }
     }
 }

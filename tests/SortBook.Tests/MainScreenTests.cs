@@ -65,8 +65,10 @@ namespace SortBook.Tests
             SavedGame(day: 2, money: 0);
             Boot();
             Host.Player.Click("RemoveAd");
+            Assert.Null(GameObject.Find("Canvas/Loading"));
             Host.Player.Click("Setting");
             Host.Player.Click("Restore");
+            Assert.Null(GameObject.Find("Canvas/Loading"));
             Assert.False(SaveData.playerData.RemoveAd);
             Assert.Contains("MainView/RemoveAd: button", Screen);
 
@@ -74,6 +76,9 @@ namespace SortBook.Tests
             Host.Player.Click("RemoveAd");
             Assert.True(SaveData.playerData.RemoveAd);
             Assert.DoesNotContain("RemoveAd", Screen);
+            SaveData.playerData.RemoveAd = false;
+            Host.Player.Click("Restore");
+            Assert.True(SaveData.playerData.RemoveAd);
         }
 
         [Fact]
