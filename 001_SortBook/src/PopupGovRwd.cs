@@ -84,10 +84,10 @@ public class PopupGovRwd : MonoBehaviour
         {
             hasDeliverRwd = true;
             uiPopup.Hide();
-            SortBook.UIRoot.Instance.UpdateUIData();
             SortBook.UIRoot.Instance.ShowNextDayBtn();
             DayAccount.Instance.GetGovRwd();
             PopUp.ShowRollingMoney(openMoney, false);
+            SortBook.UIRoot.Instance.UpdateUIData();
             return;
         }
         // The first-time path skips the ad and records its use only after opening, so it is free

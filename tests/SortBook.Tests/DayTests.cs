@@ -40,6 +40,8 @@ namespace SortBook.Tests
             Host.Player.Click("Open");
             Assert.Equal(100 + shown, SaveData.playerData.Money);
             Assert.NotNull(WaitFor("NextDay"));
+            Host.Player.Click("NextDay");
+            Assert.Equal((100 + shown).ToString(), TextOf("Canvas/PlayerAsset/Money"));
         }
 
         [Fact]
