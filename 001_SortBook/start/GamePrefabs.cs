@@ -13,7 +13,7 @@ namespace SortBook.Start
     {
         /// <summary>The layer the books' colliders are on; DetectInput's ray looks only at it.</summary>
         internal const int BookLayer = 8;
-        const float BookWidth = 0.7f, BookHeight = 2.4f;
+        const float BookWidth = 0.58f, BookHeight = 2.4f;
 
         /// <summary>The light frame a sorted run flashes in (BooksUIManager's prefab); its show ends in OnShowFinish, which removes it.</summary>
         internal static LightFrame Light { get; private set; }

@@ -17,7 +17,7 @@ namespace SortBook.Tests
         }
 
         /// <summary>From a save with the tutorial done, as a fresh app: the game's statics hold nothing from an earlier test.</summary>
-        void StartLevel(int day, int level = 1)
+        void StartLevel(int day, int level = 1, int amount = 0)
         {
             Context.CombineMoney = 0;
             DayAccountChecker.SetPassed();
@@ -25,6 +25,7 @@ namespace SortBook.Tests
             typeof(Context).GetField("CurDayData", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             SavedGame(day, 100, level: level);
             Boot();
+            if (amount > 0) LevelEntities.Instance.GetBigLevel(day).GetLevel(level).TotalAmount = amount;
             Host.Player.Wait(3);
             Assert.Equal("clicked Start", Host.Player.Click("Start"));
             Host.Player.Wait(4);
@@ -36,7 +37,7 @@ namespace SortBook.Tests
         static void Drag(int from, int to)
         {
             Vector3 a = At(from), b = At(to);
-            Host.Player.Drag(a.x, a.y, b.x - 10, b.y);
+            Host.Player.Drag(a.x, a.y, b.x + 10, b.y);
             Host.Player.Wait(0.6f);
         }
 
@@ -70,6 +71,20 @@ namespace SortBook.Tests
             Assert.All(BooksUIManager.Instance.Books, b => Assert.IsType(bookUI, b));
             Assert.IsType<GamingState>(State());
             Assert.Contains("BooksUIManager/book0: at ", Screen);
+        }
+
+        [Theory]
+        [InlineData(1, 1, 18)]
+        [InlineData(3, 3, 12)]
+        public void TheDatasLargestShelfStandsWithinTheScreen(int day, int level, int amount)
+        {
+            StartLevel(day, level, amount);
+            Assert.Equal(amount, BooksUIManager.Instance.Books.Count);
+            Assert.All(BooksUIManager.Instance.Books, b =>
+            {
+                Assert.InRange(Camera.main.WorldToScreenPoint(b.transform.position - Vector3.right * b.Width / 2).x, 0, 1080);
+                Assert.InRange(Camera.main.WorldToScreenPoint(b.transform.position + Vector3.right * b.Width / 2).x, 0, 1080);
+            });
         }
 
         [Fact]
