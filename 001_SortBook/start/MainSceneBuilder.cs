@@ -103,10 +103,11 @@ namespace SortBook.Start
         {
             GameObject go = Build.Child(shop, name);
             SpriteRenderer skin = Build.Child(go, "Skin").Add<SpriteRenderer>();
+            skin.sprite = Build.Art("Deco/" + name);
             UpgradeUIObj deco = go.Add<UpgradeUIObj>();
             deco.Cost = cost;
             deco.Name = term;
-            return deco.Set("skinsSource", new[] { Build.Art("Deco/" + name) }).Set("skinsRef", skin).Set("ID", id)
+            return deco.Set("skinsSource", new[] { skin.sprite }).Set("skinsRef", skin).Set("ID", id)
                 .Set("deliverRwdLevel", deliverLevel);
         }
 

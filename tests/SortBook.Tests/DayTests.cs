@@ -58,6 +58,11 @@ namespace SortBook.Tests
             Host.Player.Quit();
             Assert.Contains("\\\"RwdDecorationIDs\\\":[101]", Prefs);
             Assert.Equal("DayAccount", UnityEngine.Object.FindObjectOfType<Doozy.Engine.Nody.GraphController>().CurrentNodeName);
+
+            Host.Player.Reset();
+            SortBook.Start.Program.Register();
+            Boot();
+            Assert.Contains("Shop/Clock/Skin: sprite Clock", Screen);
         }
 
         [Fact]
