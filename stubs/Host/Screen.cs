@@ -1,5 +1,6 @@
 // Stand-in for the phone's screen and finger on Unity UI: `click` presses a button by its object's name, and `look`
-// lists what the renderer would show (texts, buttons, collider centres in screen pixels) instead of drawing it.
+// lists what the renderer would show (texts, sprites and UI images, upside down when turned, buttons, collider centres
+// in screen pixels) instead of drawing it.
 using System;
 using System.Linq;
 using System.Text;
@@ -52,7 +53,8 @@ namespace Host
                     {
                         case UnityEngine.UI.Text t when t.text != "": parts.Add("text \"" + Flat(t.text) + "\""); break;
                         case TMPro.TextMeshPro tm when tm.text != "": parts.Add("text \"" + Flat(tm.text) + "\""); break;
-                        case SpriteRenderer sr when sr.sprite != null: parts.Add("sprite " + sr.sprite.name); break;
+                        case SpriteRenderer sr when sr.sprite != null: parts.Add("sprite " + sr.sprite.name + Turned(go)); break;
+                        case UnityEngine.UI.Image image when image.sprite != null: parts.Add("sprite " + image.sprite.name + Turned(go)); break;
                         case BoxCollider box when cam != null:
                             Vector3 p = cam.WorldToScreenPoint(box.transform.TransformPoint(box.center));
                             parts.Add($"at {p.x:F0} {p.y:F0}");
@@ -76,6 +78,9 @@ namespace Host
 
         static bool Pressable(UIButton doozy, UnityEngine.UI.Button button)
             => (doozy == null || doozy.enabled && doozy.OnClick.Enabled) && (button == null || button.enabled && button.interactable);
+
+        // A sprite whose object is turned by 180 degrees is drawn upside down.
+        static string Turned(GameObject go) => (go.transform.rotation * Vector3.up).y < -0.9f ? " upside down" : "";
 
         static string Flat(string text) => text.Replace("\r", "").Replace("\n", "\\n");
     }
