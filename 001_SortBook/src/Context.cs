@@ -166,7 +166,7 @@ public class Context
     public static int calcuOfflineRwd()
     {
         System.DateTime now = TimeValidator.Instance.GetRealTime();
-        System.DateTime odt = System.Convert.ToDateTime(SaveData.OffLineTimeStamp);
+        System.DateTime odt = System.Convert.ToDateTime(SaveData.OffLineTimeStamp, System.Globalization.CultureInfo.InvariantCulture);
         System.TimeSpan span = now - odt;
 
         int ret = 0;

@@ -149,7 +149,7 @@ public class MainUI : MonoBehaviour
     {
         int showMinute = VariabelSet.Instance.ShowOfflineMinutes;
         int min = RemoteSettingHandler.GetRemoteSettingINT(RemoteSettingHandler.OfflineMinTime, showMinute);
-        DateTime dateTime = Convert.ToDateTime(SaveData.OffLineTimeStamp);
+        DateTime dateTime = Convert.ToDateTime(SaveData.OffLineTimeStamp, System.Globalization.CultureInfo.InvariantCulture);
 
         DateTime showOfflineTime = dateTime.AddMinutes(min);
 

@@ -10,11 +10,11 @@ public class OfflineRwdSystem
     static System.DateTime recentExitTimeStamp;
     public static void Load()
     {
-        recentExitTimeStamp = Convert.ToDateTime(PlayerPrefs.GetString(key, new DateTime(2025, 12, 12).ToString()));
+        recentExitTimeStamp = Convert.ToDateTime(PlayerPrefs.GetString(key, new DateTime(2025, 12, 12).ToString(System.Globalization.CultureInfo.InvariantCulture)), System.Globalization.CultureInfo.InvariantCulture);
     }
     public static void WriteTimeStamp(DateTime now)
     {
-        PlayerPrefs.SetString(key, now.ToString());
+        PlayerPrefs.SetString(key, now.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public static void SetChecked()

@@ -134,7 +134,7 @@ public class SaveData
     {
         get
         {
-            return PlayerPrefs.GetString(offLineTimeStamp, new DateTime(2025, 12, 12).ToString());
+            return PlayerPrefs.GetString(offLineTimeStamp, new DateTime(2025, 12, 12).ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
         set
         {

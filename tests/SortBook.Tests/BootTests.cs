@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -47,6 +48,22 @@ namespace SortBook.Tests
             Host.Player.Quit();
             Assert.Contains("\\\"Money\\\":105", Prefs);
             Assert.Contains("offLine_Time_Stamp", Prefs);
+        }
+
+        [Fact]
+        public void TheExitTimeSavedInOneRegionReadsAlikeInAnother()
+        {
+            CultureInfo region = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                SavedGame(day: 2, money: 100);
+                Boot();
+                Host.Player.Quit();
+                CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+                Assert.InRange(Context.calcuOfflineRwd(), 0, 1);
+            }
+            finally { CultureInfo.CurrentCulture = region; }
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace SortBook.Tests
             File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), System.Text.Json.JsonSerializer.Serialize(new System.Collections.Generic.Dictionary<string, object>
             {
                 ["PLAYER_DATA"] = data,
-                ["offLine_Time_Stamp"] = System.DateTime.Now.AddMinutes(-minutesAway).ToString(),
+                ["offLine_Time_Stamp"] = System.DateTime.Now.AddMinutes(-minutesAway).ToString(System.Globalization.CultureInfo.InvariantCulture),
                 ["TimeChecker::LoginTime"] = System.DateTime.Now.DayOfYear,
             }));
             Host.Player.Reset();

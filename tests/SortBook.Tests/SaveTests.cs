@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -150,11 +151,11 @@ namespace SortBook.Tests
         public void OfflineRewardIsSecondsTimesSpeedCappedAndZeroForAFutureStamp()
         {
             DateTime now = TimeValidator.Instance.GetRealTime();
-            SaveData.OffLineTimeStamp = now.AddSeconds(-600).ToString();
+            SaveData.OffLineTimeStamp = now.AddSeconds(-600).ToString(CultureInfo.InvariantCulture);
             Assert.InRange(Context.calcuOfflineRwd(), 300, 301);
-            SaveData.OffLineTimeStamp = now.AddHours(-3).ToString();
+            SaveData.OffLineTimeStamp = now.AddHours(-3).ToString(CultureInfo.InvariantCulture);
             Assert.Equal(1000, Context.calcuOfflineRwd());
-            SaveData.OffLineTimeStamp = now.AddHours(1).ToString();
+            SaveData.OffLineTimeStamp = now.AddHours(1).ToString(CultureInfo.InvariantCulture);
             Assert.Equal(0, Context.calcuOfflineRwd());
         }
     }

@@ -144,7 +144,7 @@ namespace SortBook
 
         private static void saveOfflineTimeStamp()  //记录关闭游戏时间戳
         {
-            SaveData.OffLineTimeStamp = TimeValidator.Instance.GetRealTime().ToString();
+            SaveData.OffLineTimeStamp = TimeValidator.Instance.GetRealTime().ToString(System.Globalization.CultureInfo.InvariantCulture);
             MainUI.hasCheckedIfShowOfflinePop = false;
         }
 
