@@ -171,7 +171,7 @@ public class Mediation : MonoBehaviour
     public static void ShowSplash()
     {
         GetMethodInfo();
-        APSDK.showSplash("config.Slot_ID_Splash");
+        APSDK.showSplash(config.Slot_ID_Splash);
     }
     public static void ShowInterstitial(string slotID, RewardVideoComplete onInterstitialCompleted = null, Action showCallback = null)
     {
@@ -185,7 +185,8 @@ public class Mediation : MonoBehaviour
 
         if (GameMainLoop.Instance.ShowFakeAd)
         {
-            Singleton<PseduoAd>.Instance.PlayAd(PseduoAd.AdType.RewardAd, null);
+            Singleton<PseduoAd>.Instance.PlayAd(PseduoAd.AdType.Interstitial, null);
+            return;
         }
         Debug.Log(Tag+"ready  showInterstitial ");
         APSDK.showInterstitial(slotID);
@@ -198,13 +199,13 @@ public class Mediation : MonoBehaviour
     public static void ShowBanner()
     {
         GetMethodInfo();
-        APSDK.showBanner("config.Slot_ID_Banner");
+        APSDK.showBanner(config.Slot_ID_Banner);
     }
 
     public static void HideBanner()
     {
         GetMethodInfo();
-        APSDK.hideBanner("config.Slot_ID_Banner");
+        APSDK.hideBanner(config.Slot_ID_Banner);
     }
 
     /// <summary>
@@ -238,6 +239,8 @@ public class Mediation : MonoBehaviour
         if (GameMainLoop.Instance.ShowFakeAd)
         {
             Singleton<PseduoAd>.Instance.PlayAd(PseduoAd.AdType.RewardAd, videoCompleted);
+            AudioPlayer.instance.SetMasterVolume(0); // the test ad has no sound of its own
+            return;
         }
 
         APSDK.showRewardVideoAD();
@@ -303,6 +306,12 @@ public class Mediation : MonoBehaviour
         APSDK.rewardVideoADPresentFail -= rewardVideoADPresentFail;
         APSDK.rewardVideoADPresentSkip -= rewardVideoADPresentSkip;
         APSDK.rewardVideoADPresentSuccess -= rewardVideoADPresentSuccess;
+
+        //Banner
+        APSDK.bannerPresentScreen -= bannerBeClicked;
+        APSDK.bannerLoadFailed -= bannerLoadFailed;
+        APSDK.bannerLoadComplete -= bannerLoadComplete;
+        APSDK.bannerPresentScreenDismissed -= bannerPresentScreenDismissed;
     }
 
     void interstitialLoadSuccess(string slotID)
@@ -317,19 +326,19 @@ public class Mediation : MonoBehaviour
     void interstitialADClick(string slotID)
     {
         GetMethodInfo();
-        InvokeDelegate(onInterstitialClicked);
+        InvokeDelegate(ref onInterstitialClicked);
     }
 
     void interstitialLoadFailed(string slotID, string reason)
     {
         GetMethodInfo();
-        InvokeDelegate(onInterstitialLoadFailed);
+        InvokeDelegate(ref onInterstitialLoadFailed);
     }
 
     void interstitialADPresent(string slotID)
     {
         GetMethodInfo();
-        InvokeDelegate(onInterstitialPresented);
+        InvokeDelegate(ref onInterstitialPresented);
     }
     void interstitialADNonRewarded(string slotID)
     {
@@ -449,7 +458,7 @@ public class Mediation : MonoBehaviour
         }
     }
 
-    private static void InvokeDelegate(Action action)
+    private static void InvokeDelegate(ref Action action)
     {
         if (action != null)
         {

@@ -134,6 +134,7 @@ namespace SortBook.Tests
             Assert.Equal("clicked Close", Host.Player.Click("Close"));
             Assert.Equal(money + fee, SaveData.playerData.Money);
             Assert.Null(GameObject.Find("Double"));
+            Assert.DoesNotContain("rewardVideoADPresentFail", Log); // the real ad was not asked for as well
         }
 
         [Fact]

@@ -47,6 +47,16 @@ namespace SortBook.Tests
         }
 
         [Fact]
+        public void TheSplashIsAskedForTheConfiguredSlot()
+        {
+            Mediation.GetProjectConfig("MediaConfig");
+            string slot = null;
+            ElvoTro.APSDK.splashPresentFail += (s, reason) => slot = s;
+            Mediation.ShowSplash();
+            Assert.Equal("placeholder-slot-id-splash", slot);
+        }
+
+        [Fact]
         public void BookInfoLooksUpNamesAndTitlesByLengthAndLiteratureByInitial()
         {
             BookInfoEntities info = ScriptableObject.CreateInstance<BookInfoEntities>();
