@@ -13,7 +13,7 @@ public class TimeChecker
     }
     public static bool IsNewDay()
     {
-        if (TimeValidator.Instance.GetRealTime().DayOfYear - LoginTime> 0)
+        if (TimeValidator.Instance.GetRealTime().DayOfYear != LoginTime)
         {
             LoginTime = TimeValidator.Instance.GetRealTime().DayOfYear;
             return true;

@@ -207,6 +207,7 @@ public class TimeValidator : MonoBehaviour
             // server.
             if (failed || respone == null || !string.IsNullOrEmpty(respone.error))
             {
+                respone.Dispose();
                 Debug.Log("Failed to connect to " + Servers[i]);
             }
             else
@@ -222,6 +223,7 @@ public class TimeValidator : MonoBehaviour
                     // second; a reply that fails to parse throws out of the coroutine, so no
                     // callback or queued action runs.
                     string dateString = JsonMapper.ToObject(respone.text)["data"]["t"].ToString();
+                    respone.Dispose();
                     serverTime = startTime.AddMilliseconds(Convert.ToDouble(dateString));
                 }
                 catch (Exception)
@@ -316,12 +318,13 @@ public class TimeValidator : MonoBehaviour
             // So just continue and pretend nothing happened
             if (_successAction != null)
             {
-                // When no server could be reached, the success callback still runs and the offset
-                // stays 0.
+                // When no server could be reached, the success callback still runs, the offset
+                // stays 0 and the time counts as validated.
                 _successAction();
             }
 
             offsetSeconds = 0;
+            validated = true;
             // Execute queued events
             if (QueuedEvent != null)
             {

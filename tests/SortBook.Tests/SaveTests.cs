@@ -145,6 +145,17 @@ namespace SortBook.Tests
             TimeChecker.LoginTime = TimeValidator.Instance.GetRealTime().DayOfYear - 1;
             Assert.True(TimeChecker.IsNewDay());
             Assert.False(TimeChecker.IsNewDay());
+            TimeChecker.LoginTime = TimeValidator.Instance.GetRealTime().DayOfYear % 366 + 1; // a later day of last year
+            Assert.True(TimeChecker.IsNewDay());
+        }
+
+        [Fact]
+        public void WhenNoServerAnswersInTimeTimeBasedActionsRunAtOnce()
+        {
+            Host.Player.Frame(2f); // the check's one-second budget runs out in its first frame
+            bool ran = false;
+            TimeValidator.Instance.TimeBasedAction(() => ran = true);
+            Assert.True(ran);
         }
 
         [Fact]
