@@ -46,6 +46,8 @@ public class CoinGenerator : MonoBehaviour
                 else if(gemRWDPref != null)
                     coin = Instantiate(gemRWDPref, transform);
             }
+            else if(gemRWDPref != null)
+                coin = Instantiate(gemRWDPref, transform);
             
             if (coin != null)
             {
@@ -95,10 +97,10 @@ public class CoinGenerator : MonoBehaviour
     readonly float closePopInterval = 0.5f;
     public float intervalTime = 0.1f;
     private List<CoinRwd> flyRwds = new List<CoinRwd>();
-    private void Remove(int type)
+    private void Remove(int type, int index)
     {
         audioSource.PlayOneShot(dings[type]);
-        flyRwds.RemoveAt(0);
+        flyRwds.RemoveAt(index);
         if (flyRwds.Count == 0)
         {
             StartCoroutine(EndFlying());
@@ -140,7 +142,7 @@ public class CoinGenerator : MonoBehaviour
             CoinRwd coin = flyRwds[i];
             if (coin.HasMovedTarget)
             {
-                Remove(coin.Type);
+                Remove(coin.Type, i);
                 c--;
                 i--;
             }

@@ -36,5 +36,7 @@ public class DeskBook : MonoBehaviour
 
         if(Random.Range(0,2) == 0)
              bookObjs[n].transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+        else
+             bookObjs[n].transform.localRotation = Quaternion.identity;
     }
 }

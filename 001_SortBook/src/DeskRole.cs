@@ -57,16 +57,16 @@ public class DeskRole : UpgradeThing
      [SpineAttachment(slotField: "bodySlot", skinField: "templateSkinName")] public string bodyKey;
 
     [SpineSlot] public string leftBigArmSlot = "dabi";
-    [SpineAttachment(slotField: "leftArmSlot", skinField: "templateSkinName")] public string leftBigArmKey;
+    [SpineAttachment(slotField: "leftBigArmSlot", skinField: "templateSkinName")] public string leftBigArmKey;
 
     [SpineSlot] public string leftSmallArmSlot = "xiaobi";
-    [SpineAttachment(slotField: "leftArmSlot", skinField: "templateSkinName")] public string leftSmallArmKey;
+    [SpineAttachment(slotField: "leftSmallArmSlot", skinField: "templateSkinName")] public string leftSmallArmKey;
 
     [SpineSlot] public string rightBigArmSlot = "dabi2";
-    [SpineAttachment(slotField: "rightArmSlot", skinField: "templateSkinName")] public string rightBigArmKey;
+    [SpineAttachment(slotField: "rightBigArmSlot", skinField: "templateSkinName")] public string rightBigArmKey;
 
     [SpineSlot] public string rightSmallArmSlot = "xiaobi2";
-    [SpineAttachment(slotField: "rightArmSlot", skinField: "templateSkinName")] public string rightSmallArmKey;
+    [SpineAttachment(slotField: "rightSmallArmSlot", skinField: "templateSkinName")] public string rightSmallArmKey;
 
     [SpineSlot] public string glassSlot = "yanjing";
     [SpineAttachment(slotField: "glassSlot", skinField: "templateSkinName")] public string glassKey;

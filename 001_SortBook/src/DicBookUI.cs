@@ -77,7 +77,7 @@ public class DicBookUI : BookUI
         float dif = skinMaxHeight - skinRender.size.y;
 
         Vector3 oldCeilingPos = ceiling.position;
-        ceiling.position = new Vector3(oldCeilingPos.x, oldCeilingPos.y - dif, oldPos.z);
+        ceiling.position = new Vector3(oldCeilingPos.x, oldCeilingPos.y - dif, oldCeilingPos.z);
     }
 
     public override void PickedUp()

@@ -120,7 +120,7 @@ public class NativeContainer : MonoBehaviour
 
     private void NativeShowSuccessAction(string id)
     {
-        if (m_NativeShowSuccessAction != null)
+        if (id == slotId && m_NativeShowSuccessAction != null)
         {
             m_IsLoadSuccess = false;
             m_NativeShowSuccessAction(id);
@@ -129,7 +129,7 @@ public class NativeContainer : MonoBehaviour
 
     private void NativeADRemoved(string id)
     {
-        if (m_NativeADRemovedAction != null)
+        if (id == slotId && m_NativeADRemovedAction != null)
         {
             m_NativeADRemovedAction(id);
         }

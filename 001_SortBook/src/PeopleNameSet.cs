@@ -25,6 +25,7 @@ public class PeopleNameSet : ScriptableObject
         if (choosedName == null)
             choosedName = new List<LocalizedString>();
         var avaliableNames = _Names.Except(choosedName);
+        if (!avaliableNames.Any()) ClearVariable(); // every name is taken: start over with all of them
         var ran = new System.Random().Next(0, avaliableNames.Count());
         var crtName = avaliableNames.ElementAt(ran);
         choosedName.Add(crtName);

@@ -102,6 +102,7 @@ namespace SortBook
             {
                 BookUI b = hit.transform.GetComponent<BookUI>();
                 followMouse = b;
+                lastTimeIndex = -1;
                 int pickedIndex = b.IndexOf();
                 BookCaseManager.Instance.PickUpGroup(pickedIndex);
             }
