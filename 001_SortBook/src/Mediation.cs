@@ -229,7 +229,6 @@ public class Mediation : MonoBehaviour
     public static void ShowRewardVideo(RewardVideoComplete videoCompleted, Action videoShown = null)
     {
         EventPush.PushEvent("AD_PlayRewardVideo_Start");
-        AudioPlayer.instance.SetMasterVolume(-80);
         GetMethodInfo();
         if (videoCompleted != null)
             onCompleteEvent = videoCompleted;
@@ -239,10 +238,10 @@ public class Mediation : MonoBehaviour
         if (GameMainLoop.Instance.ShowFakeAd)
         {
             Singleton<PseduoAd>.Instance.PlayAd(PseduoAd.AdType.RewardAd, videoCompleted);
-            AudioPlayer.instance.SetMasterVolume(0); // the test ad has no sound of its own
             return;
         }
 
+        AudioPlayer.instance.SetMasterVolume(-80); // the real ad's callbacks turn it back on; the test ad has no sound of its own
         APSDK.showRewardVideoAD();
     }
 
