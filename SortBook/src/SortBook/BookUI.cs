@@ -216,7 +216,7 @@ namespace SortBook
             // Haptics play only when the saved vibrate setting is 1.
             if(SaveData.GetVibrateV() == 1)
             {
-                Balrog.NiceVibrations.VibrationManager.Haptic(Balrog.NiceVibrations.HapticTypes.Selection);
+                MoreMountains.NiceVibrations.MMVibrationManager.Haptic(MoreMountains.NiceVibrations.HapticTypes.Selection);
             }
 
             //中斷動畫
@@ -289,7 +289,7 @@ namespace SortBook
         {
             if (SaveData.GetVibrateV() == 1)
             {
-                Balrog.NiceVibrations.VibrationManager.Haptic(Balrog.NiceVibrations.HapticTypes.Selection);
+                MoreMountains.NiceVibrations.MMVibrationManager.Haptic(MoreMountains.NiceVibrations.HapticTypes.Selection);
             }
 
             // Lands on the grid's x at y and z 0, so grid must already hold the new slot, which
@@ -336,7 +336,7 @@ namespace SortBook
             transform.position = new Vector3(bookGrids[index].position.x, picked_Y, picked_Z);
             if (SaveData.GetVibrateV() == 1)
             {
-                Balrog.NiceVibrations.VibrationManager.Haptic(Balrog.NiceVibrations.HapticTypes.Selection);
+                MoreMountains.NiceVibrations.MMVibrationManager.Haptic(MoreMountains.NiceVibrations.HapticTypes.Selection);
             }
         }
 
@@ -446,7 +446,7 @@ namespace SortBook
                 
                 if (SaveData.GetVibrateV() == 1)
                 {
-                    Balrog.NiceVibrations.VibrationManager.Haptic(Balrog.NiceVibrations.HapticTypes.Success);
+                    MoreMountains.NiceVibrations.MMVibrationManager.Haptic(MoreMountains.NiceVibrations.HapticTypes.Success);
                 }
             }
 
