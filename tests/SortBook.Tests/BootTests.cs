@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SortBook.Tests
 {
-    /// <summary>Jobs 1, 2, 13, 15 and 16: the boot into the main screen, the resumed save, saving, the clock and remote settings.</summary>
+    /// <summary>The boot into the main screen, the resumed save, saving, the clock and remote settings.</summary>
     public class BootTests : Game
     {
         [Fact]

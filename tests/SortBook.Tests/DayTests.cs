@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SortBook.Tests
 {
-    /// <summary>Job 7: the day summary after a day's last level, its reward popups, and the next day.</summary>
+    /// <summary>The day summary after a day's last level, its reward popups, and the next day.</summary>
     public class DayTests : Game
     {
         /// <summary>Passes the day's last level as the level scene does, and returns to the main scene.</summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SortBook.Tests
 {
-    /// <summary>Jobs 4, 5, 6, 12 and 19: a level from the main scene's Start button, sorted by touch, packed and paid.</summary>
+    /// <summary>A level from the main scene's Start button, sorted by touch, packed and paid.</summary>
     public class LevelTests : Game
     {
         internal static object State()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SortBook.Tests
 {
-    /// <summary>Jobs 8, 9, 10, 11 and 12 from the main screen's buttons: upgrade, settings, remove ads, offline reward, the test ad.</summary>
+    /// <summary>The main screen's buttons: upgrade, settings, remove ads, offline reward, the test ad.</summary>
     public class MainScreenTests : Game
     {
         public MainScreenTests()

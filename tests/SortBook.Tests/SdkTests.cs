@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SortBook.Tests
 {
-    /// <summary>Jobs 17, 18 and 20: the SDK test scenes with native callbacks sent through the host, and the library classes no scene loads.</summary>
+    /// <summary>The SDK test scenes with native callbacks sent through the host, and the library classes no scene loads.</summary>
     public class SdkTests : Game
     {
         static void Open(string scene)
