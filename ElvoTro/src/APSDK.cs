@@ -92,9 +92,9 @@ namespace ElvoTro
 				appInfoString = appInfo;
 				createDelegateObj();
 				if (Application.platform == RuntimePlatform.Android){
-					var androidDevice = getUnityPlayer().GetStatic<AndroidJavaObject>("currentActivity");
-					androidDevice.Call("runOnUiThread", new AndroidJavaRunnable(() => {
-						getAPUnityWrapper().CallStatic("init", androidDevice, appInfoString);
+					var currentActivity = getUnityPlayer().GetStatic<AndroidJavaObject>("currentActivity");
+					currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => {
+						getAPUnityWrapper().CallStatic("init", currentActivity, appInfoString);
 					}));
 				}
 			} else {
@@ -149,8 +149,7 @@ namespace ElvoTro
 			if (Application.platform == RuntimePlatform.WindowsEditor) {
 				return false;
 			} else if (Application.platform == RuntimePlatform.Android) {
-				bool result = getAPUnityWrapper().CallStatic<bool>("isInterstitialReady", getCurrentActivity(), slotID);
-				return result;
+				return getAPUnityWrapper().CallStatic<bool>("isInterstitialReady", getCurrentActivity(), slotID);
 			} else {
 				return false;
 			}

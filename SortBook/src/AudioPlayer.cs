@@ -45,11 +45,11 @@ public class AudioPlayer : MonoBehaviour
     List<AudioSource> audioSourcesPool;
     internal void ReSet()
     {
-        int m = SaveData.GetMusicV();
-        int s = SaveData.GetSoundV();
+        int music = SaveData.GetMusicV();
+        int sound = SaveData.GetSoundV();
         SetMasterVolume(0);
-        SetMusicVolume(m == 1 ? 0 : -80);
-        SetEffectVolume(s == 1 ? 0 : -80);
+        SetMusicVolume(music == 1 ? 0 : -80);
+        SetEffectVolume(sound == 1 ? 0 : -80);
     }
 
     void Awake()

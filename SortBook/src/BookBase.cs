@@ -82,22 +82,22 @@ public abstract class BookDataBuilder
 
     protected float[] RandomDistributeScale(int amount)
     {
-        List<float> temporary = new List<float>();
+        List<float> cutPoints = new List<float>();
 
         for (int i = 0; i < amount - 1; ++i)
         {
-            temporary.Add(UnityEngine.Random.Range(0f, 1f));
+            cutPoints.Add(UnityEngine.Random.Range(0f, 1f));
         }
 
-        temporary.Add(0);
-        temporary.Add(1);
+        cutPoints.Add(0);
+        cutPoints.Add(1);
 
-        temporary.Sort();
+        cutPoints.Sort();
 
         List<float> ratios = new List<float>();
-        for (int i = 0; i < temporary.Count - 1; ++i)
+        for (int i = 0; i < cutPoints.Count - 1; ++i)
         {
-            ratios.Add(temporary[i + 1] - temporary[i]);
+            ratios.Add(cutPoints[i + 1] - cutPoints[i]);
         }
         return ratios.ToArray();
     }
@@ -312,25 +312,25 @@ public class JigSawBookDataBuilder : BookDataBuilder
 
         for (int i = 0; i < _level.TotalAmount; i++)
         {
-            JigsawBookUI currentGroupUIPrefab1 = (JigsawBookUI)UnityEngine.Object.Instantiate(currentGroupUIPrefab);
+            JigsawBookUI jigsawBookUI = (JigsawBookUI)UnityEngine.Object.Instantiate(currentGroupUIPrefab);
 
-            currentGroupUIPrefab1.InitializeGameObj(oneDemension);
-            currentGroupUIPrefab1.gameObject.SetActive(false);
-            JigSawBooksContainner.Instance.Add(currentGroupUIPrefab1.gameObject);//add
-            currentGroupUIPrefab1.gameObject.name = "JigSawPrefabCloned";
-            BookUIInfo uiInfo_0 = new BookUIInfo();
-            uiInfo_0.uiNames = bookUIData.GetName(i, 0);
-            uiInfo_0.uiTitles = bookUIData.GetTitle(i, 0);
+            jigsawBookUI.InitializeGameObj(oneDemension);
+            jigsawBookUI.gameObject.SetActive(false);
+            JigSawBooksContainner.Instance.Add(jigsawBookUI.gameObject);//add
+            jigsawBookUI.gameObject.name = "JigSawPrefabCloned";
+            BookUIInfo info = new BookUIInfo();
+            info.uiNames = bookUIData.GetName(i, 0);
+            info.uiTitles = bookUIData.GetTitle(i, 0);
 
-            currentGroupUIPrefab1.SetSprite(jigSawSprites[i]);
+            jigsawBookUI.SetSprite(jigSawSprites[i]);
             retV.Add(new Book
             {
                 m_bookSeries = BookModel.lianHuanHua,
                 ID = i,
-                bookObj = currentGroupUIPrefab1,
+                bookObj = jigsawBookUI,
                 Reversed = 1,
                 bookWidth = oneDemension / 100f,
-                uiInfo = uiInfo_0,
+                uiInfo = info,
             });
         }
 

@@ -63,7 +63,7 @@ public class BookInfoEntities : ScriptableObject
     }
     public string GetNameByID(int ID)
     {
-        return literatureName.Find(x => char.ToUpper(x[0]) - 65 == ID);
+        return literatureName.Find(x => char.ToUpper(x[0]) - 'A' == ID);
     }
     public string GetTitleRandom()
     {

@@ -166,8 +166,7 @@ public class BookUIData : ScriptableObject
             // or two returns null and leaves curStyle unchanged.
             if(curStyle == -1)
             {
-                var cur = UnityEngine.Random.Range(0, sprites.Length);
-                curStyle = cur;
+                curStyle = UnityEngine.Random.Range(0, sprites.Length);
             }
             return sprites[curStyle];
         }

@@ -15,25 +15,25 @@ public class Box : MonoBehaviour
         m_animator = GetComponent<Animator>();
     }
 
-    internal void OnEnterState(int v, string anim, bool loop)
+    internal void OnEnterState(int trackIndex, string anim, bool loop)
     {
         // Only the close animation listens for completion, and that completion is what advances
         // packing.
         if(anim == close)
         {
-            spineAnim.AnimationState.SetAnimation(v, anim, loop).Complete += boxCloseAnimEnd;
+            spineAnim.AnimationState.SetAnimation(trackIndex, anim, loop).Complete += boxCloseAnimEnd;
         }
         else
         {
-            spineAnim.AnimationState.SetAnimation(v, anim, loop);
+            spineAnim.AnimationState.SetAnimation(trackIndex, anim, loop);
         }
     }
 
-    internal void SetLayer(int v)
+    internal void SetLayer(int sortingOrder)
     {
         // The renderer's sorting order decides whether the box draws over other sprites; PaperBox
         // sets 10 while packing and 0 when it resets.
-        spineAnim.GetComponent<MeshRenderer>().sortingOrder = v;
+        spineAnim.GetComponent<MeshRenderer>().sortingOrder = sortingOrder;
     }
 
     private void boxCloseAnimEnd(Spine.TrackEntry trackEntry)

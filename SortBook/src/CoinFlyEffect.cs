@@ -6,7 +6,7 @@ class CoinFlyEffect
     internal static void Play(UnityAction animaEnd)
     {
         var pop = PopUp.Show(PopUpType.CoinFlyEffect);
-        CoinGenerator coin = UIPopExtension.GetUIController<CoinGenerator>(pop);
-        coin.Init(1, 0, animaEnd, null);
+        CoinGenerator generator = pop.GetUIController<CoinGenerator>();
+        generator.Init(1, 0, animaEnd, null);
     }
 }

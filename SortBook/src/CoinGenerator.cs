@@ -26,20 +26,20 @@ public class CoinGenerator : MonoBehaviour
         refresh();
     }
 
-    void Generate(int index)
+    void Generate(int type)
     {
         coinNum = CoinNum;
-        StartCoroutine(generateCoins(index));
+        StartCoroutine(generateCoins(type));
     }
 
-    System.Collections.IEnumerator generateCoins(int index)
+    System.Collections.IEnumerator generateCoins(int type)
     {
         while (coinNum > 0)
         {
             yield return new WaitForSeconds(intervalTime);
 
             CoinRwd coin = null;
-            if(index==0)
+            if(type==0)
             {
                 if (coinRWDPref != null)
                     coin = Instantiate(coinRWDPref, transform);
@@ -51,7 +51,7 @@ public class CoinGenerator : MonoBehaviour
             
             if (coin != null)
             {
-                coin.StartMove(index, CoinTransform());
+                coin.StartMove(type, CoinTransform());
                 coin.gameObject.SetActive(true);
                 flyRwds.Add(coin);
                 coinNum--;

@@ -15,10 +15,10 @@ public class CoinRwd : MonoBehaviour
     {
         Type = type;
         var dir = Helper.DirFromAngle(Helper.RandomRange(0, 360)) * 3.4f;
-        var target1 = transform.position + (Vector3)dir;
+        var jumpPoint = transform.position + (Vector3)dir;
         
         DOTween.Sequence()
-            .Append(transform.DOJump(target1, 1, 1, Helper.RandomRange(0.5f, 0.9f)))
+            .Append(transform.DOJump(jumpPoint, 1, 1, Helper.RandomRange(0.5f, 0.9f)))
             .SetEase(DG.Tweening.Ease.OutSine)
             .AppendInterval(Helper.RandomRange(0.3f, 0.32f))
             .AppendCallback(()=>{

@@ -103,8 +103,7 @@ public class ComboEffectCtr : MonoBehaviour
     {
      Spine.TrackEntry _t= accountAnimation.AnimationState.SetAnimation(0, "jiesuan", false);
         accountAnimation.AnimationState.AddAnimation(0,"jiesuan2",true,0);
-        System.Action callback = change2AccountingState;
-        StartCoroutine(yieldSeconds(_t.Animation.Duration,callback));
+        StartCoroutine(yieldSeconds(_t.Animation.Duration,change2AccountingState));
     }
 
     void change2AccountingState()

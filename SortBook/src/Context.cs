@@ -14,10 +14,10 @@ public class Context
 
     public static void LoadLevelData()
     {
-        int CurBook = SaveData.playerData.CurDay;
-        SetCurLevelBooksData(SortBook.LevelManager.Instance.GetLevelBookData(CurBook));
+        int day = SaveData.playerData.CurDay;
+        SetCurLevelBooksData(SortBook.LevelManager.Instance.GetLevelBookData(day));
 
-        GameCenter.ReportLevel(CurBook);
+        GameCenter.ReportLevel(day);
     }
 
 
@@ -118,10 +118,10 @@ public class Context
     internal static int GetGovRwd()
     {
         int rand = Random.Range(0, 50);
-        string str = RemoteSettingHandler.GovRwdModulus1;
-        int add1 = RemoteSettingHandler.GetRemoteSettingINT(str, VariabelSet.Instance.sz_0_10);
-        str = RemoteSettingHandler.GovRwdModulus2;
-        int add2 = RemoteSettingHandler.GetRemoteSettingINT(str, VariabelSet.Instance.sz_1_200);
+        string key = RemoteSettingHandler.GovRwdModulus1;
+        int add1 = RemoteSettingHandler.GetRemoteSettingINT(key, VariabelSet.Instance.sz_0_10);
+        key = RemoteSettingHandler.GovRwdModulus2;
+        int add2 = RemoteSettingHandler.GetRemoteSettingINT(key, VariabelSet.Instance.sz_1_200);
         return add1* CurDayDifficulty() + add2 + rand;
     }
 
@@ -144,15 +144,15 @@ public class Context
 
     public static int CurDayDifficulty()
     {
-        int d = 0;
+        int difficulty = 0;
         for (int i = 0, count = CurDayData.levels.Count; i < count; i++)
         {
-            BookModel num = CurDayData.levels[i].bookUIData[0].bookModel;
+            BookModel bookModel = CurDayData.levels[i].bookUIData[0].bookModel;
             int group = CurDayData.levels[i].bookUIData.Count;
             int totalAmount = CurDayData.levels[i].TotalAmount;
-            d += GetDifficulty(num, group, totalAmount);
+            difficulty += GetDifficulty(bookModel, group, totalAmount);
         }
-        return d;
+        return difficulty;
     }
 
     internal static int NewCombineRwd()

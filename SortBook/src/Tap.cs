@@ -18,20 +18,20 @@ public class Tap : MonoBehaviour
         m_animator = GetComponent<Animator>();
     }
 
-    internal void OnEnterState(int v, string anim, bool loop)
+    internal void OnEnterState(int trackIndex, string anim, bool loop)
     {
          // Only animation1 and animation3 get completion handlers; any other clip just plays.
          if(anim == swapInAnim)
         {
-            spineAnim.AnimationState.SetAnimation(v, anim, loop).Complete += swapInEnd;
+            spineAnim.AnimationState.SetAnimation(trackIndex, anim, loop).Complete += swapInEnd;
         }
         else if(anim == swapAnim)
         {
-            spineAnim.AnimationState.SetAnimation(v, anim, loop).Complete += swapEnd;
+            spineAnim.AnimationState.SetAnimation(trackIndex, anim, loop).Complete += swapEnd;
         }
         else
         {
-            spineAnim.AnimationState.SetAnimation(v, anim, loop);
+            spineAnim.AnimationState.SetAnimation(trackIndex, anim, loop);
         }
     }
 
