@@ -21,12 +21,12 @@ public class CountryEntities : ScriptableObject
     internal List<CountryEntity> GetSortedCountries(int bookAmount)
     {
         List<CountryEntity> rtn=new List<CountryEntity>();
-        List<int> temp = Enumerable.ToList(Enumerable.Range(0, Entities.Count));
+        List<int> remaining = Enumerable.Range(0, Entities.Count).ToList();
         for(int i = 0; i < bookAmount; i++)
         {
-            int ran = Random.Range(0, temp.Count);
-            rtn.Add(Entities[temp[ran]]);
-            temp.RemoveAt(ran);
+            int ran = Random.Range(0, remaining.Count);
+            rtn.Add(Entities[remaining[ran]]);
+            remaining.RemoveAt(ran);
         }
         return rtn.OrderByDescending(c => c.Area).ToList();
     }

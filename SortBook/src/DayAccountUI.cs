@@ -51,11 +51,10 @@ public class DayAccountUI : MonoBehaviour
     internal void Refresh()
     {
         int _starting = curMoney;
-        System.Action stateFunc = () => { money.text = _starting.ToString(); };
 
         DOTween.To(() => _starting, x => _starting = x,
 Context.DayTotalMoney, 0.8f)
-            .OnUpdate(new TweenCallback(stateFunc));
+            .OnUpdate(() => { money.text = _starting.ToString(); });
     }
 
     internal void ShowAnim()

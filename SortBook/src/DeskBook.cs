@@ -16,9 +16,8 @@ public class DeskBook : MonoBehaviour
     public void Init(string info, int difficulty, bool choosed)
     {
         gameObject.SetActive(true);
-        string a = LocalizationManager.GetTermTranslation("label_order");
-        string b = info;
-        this.info.text = string.Format(a, b);
+        string format = LocalizationManager.GetTermTranslation("label_order");
+        this.info.text = string.Format(format, info);
         _star.SetStarLevel(difficulty);
         _light.SetActive(choosed);
 

@@ -26,17 +26,17 @@ public class DeskBookMgr : MonoBehaviour
         int nameIdx = 0;//顯示名子的 編號(0 = 第一個名子)
         for (int i = startIndex; i < maxLevel; i++)
         {
-            var d = curDay.levels[i];
+            var level = curDay.levels[i];
 
-            var book = d.bookUIData[0];
-            int c = d.bookUIData.Count;
-            int totalAmount = d.TotalAmount;
-            int disp = Context.GetDifficulty(book.bookModel, c, totalAmount);
+            var book = level.bookUIData[0];
+            int groupCount = level.bookUIData.Count;
+            int totalAmount = level.TotalAmount;
+            int difficulty = Context.GetDifficulty(book.bookModel, groupCount, totalAmount);
             var name = names[nameIdx];
             Context.CurPeopleNames.Add(name);
             books[i].gameObject.SetActive(false);
             
-                books[i].Init(name, disp, SaveData.playerData.CurDayLevel == (i + 1));
+                books[i].Init(name, difficulty, SaveData.playerData.CurDayLevel == (i + 1));
             nameIdx += 1;
         }
     }

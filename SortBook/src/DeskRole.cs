@@ -104,14 +104,12 @@ public class DeskRole : UpgradeThing
 
     public Vector2 ScreenPosLeft()
     {
-        Vector2 _scPos = _cam.WorldToScreenPoint(pos1.position);
-        return _scPos;
+        return _cam.WorldToScreenPoint(pos1.position);
     }
 
     public Vector2 ScreenPosRight()
     {
-        Vector2 _scPos = _cam.WorldToScreenPoint(pos2.position);
-        return _scPos;
+        return _cam.WorldToScreenPoint(pos2.position);
     }
 
     internal void Talk(DialogType _type, int dir = 1)

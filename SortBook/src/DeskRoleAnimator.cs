@@ -39,16 +39,16 @@ public class DeskRoleAnimator : StateMachineBehaviour
             if(stateInfo.IsName("idle_2") || stateInfo.IsName("idle_3") || stateInfo.IsName("idle_4"))
             {
                 // Picks the bubble side, -1 or 1, with equal chance.
-                var angle = Random.Range(0,2);
-                if( angle == 0 )
+                var dir = Random.Range(0,2);
+                if( dir == 0 )
                 {
-                    angle = -1;
+                    dir = -1;
                 }
                 else
                 {
-                    angle = 1;
+                    dir = 1;
                 }
-                PopUp.ShowNormalBubble(DialogType.IdleContent, 2.5f, angle);
+                PopUp.ShowNormalBubble(DialogType.IdleContent, 2.5f, dir);
                 // PlayManIdleVoiceRate works as a percentage: the draw runs from 0 to 99, so a
                 // rate of 30 plays the voice 30% of the time.
                 if(Random.Range(0, 100) < VariabelSet.Instance.PlayManIdleVoiceRate)

@@ -62,7 +62,7 @@ public class DicBookUI : BookUI
 
     void setBookUI()
     {
-        float divide = (float)data.ID / (float)data.maxAmount;
+        float divide = (float)data.ID / data.maxAmount;
 
         skinRender.size = new Vector2(skinWidth, Mathf.Lerp(skinMinHeight, skinMaxHeight, divide));
 

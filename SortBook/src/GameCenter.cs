@@ -21,7 +21,7 @@ public class GameCenter : MonoBehaviour
         if (GameObject.FindObjectOfType<GameCenter>() == null)
         {
             GameObject obj = new GameObject(ObJ_NAME);
-            GameCenter gm = obj.AddComponent<GameCenter>();
+            obj.AddComponent<GameCenter>();
             DontDestroyOnLoad(obj);
         }
         else

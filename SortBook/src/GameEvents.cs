@@ -29,8 +29,8 @@ public class GameEvents
 
     public static void GenDayOffEvent()
     {
-        int Chance5 = Random.Range(0, 100);
-        if (Chance5 < 20)
+        int chance = Random.Range(0, 100);
+        if (chance < 20)
         {
             PopUp.Show(PopUpType.juanJiaJu);
         }

@@ -79,8 +79,8 @@ public class LevelEntities : ScriptableObject
         List<Level> levels = new List<Level>();
         //选五组数据
         List<BookUIData> choosed = new List<BookUIData>();
-        int groupConforgurc = (day - 1) * 5;
-        for(int i = groupConforgurc;i < groupConforgurc + 5; i++)
+        int firstIndex = (day - 1) * 5;
+        for(int i = firstIndex;i < firstIndex + 5; i++)
         {
             choosed.Add(config[i]);
         }
@@ -112,21 +112,21 @@ public class LevelEntities : ScriptableObject
         BigLevel bigLevel = new BigLevel();
         List<Level> levels = new List<Level>();
         //大关包含几种书类型，随机商品，普通书，名著名画
-        int type = r.Next(3, 6);
-        BookUIDataSet ubr = BookUIDataSet.Instance;
+        int typeCount = r.Next(3, 6);
+        BookUIDataSet dataSet = BookUIDataSet.Instance;
         //随机种类
-        var ranDataIndexs = Helper.RandomFromList(ubr.data, type, r);
+        var randomData = Helper.RandomFromList(dataSet.data, typeCount, r);
 
-        for (int i = 0; i < type; i++)
+        for (int i = 0; i < typeCount; i++)
         {
             Level level = new Level();
             //存储书籍
             List<BookUIData> uiDatas = new List<BookUIData>();
-            FillLevelBooksData(ubr.GetBooksByMode(ranDataIndexs[i].bookModel), ranDataIndexs[i], uiDatas, r);
+            FillLevelBooksData(dataSet.GetBooksByMode(randomData[i].bookModel), randomData[i], uiDatas, r);
             level.bookUIData = uiDatas;
             level.index = i + 1;
-            level.TotalAmount = r.Next(ranDataIndexs[i].MinCount, ranDataIndexs[i].MaxCount + 1);
-            level.Reversed = Mathf.FloorToInt(level.TotalAmount * ranDataIndexs[i].Reversed);
+            level.TotalAmount = r.Next(randomData[i].MinCount, randomData[i].MaxCount + 1);
+            level.Reversed = Mathf.FloorToInt(level.TotalAmount * randomData[i].Reversed);
             levels.Add(level);
         }
         bigLevel.levels = levels;

@@ -40,8 +40,8 @@ public class MainUI : MonoBehaviour
     {
         removeAd.SetActive(!SaveData.playerData.RemoveAd);
        
-        bool b = UpgradeScenery.Instance.CanUpgrade();
-        upgrade.SetBool("CoinEnough",b);
+        bool canUpgrade = UpgradeScenery.Instance.CanUpgrade();
+        upgrade.SetBool("CoinEnough",canUpgrade);
 
         upgradeBtn.SetActive(!UpgradeScenery.NoneBuyFurniture());
         UpgradeCost.text = "$" + UpgradeScenery.Instance.GetCost().ToString();
@@ -52,8 +52,8 @@ public class MainUI : MonoBehaviour
 
     private void OnEnable()
     {
-        bool b = UpgradeScenery.Instance.CanUpgrade();
-        upgrade.SetBool("CoinEnough", b);
+        bool canUpgrade = UpgradeScenery.Instance.CanUpgrade();
+        upgrade.SetBool("CoinEnough", canUpgrade);
 
         
     }

@@ -477,8 +477,8 @@ public class Mediation : MonoBehaviour
             Delegate[] dels = clearEvent.GetInvocationList();
             foreach (Delegate del in dels)
             {
-                var target = del.GetType().GetProperty("Method").GetValue(del, null);
-                string method_name = (string)target.GetType().GetProperty("Name").GetValue(target, null);
+                var method = del.GetType().GetProperty("Method").GetValue(del, null);
+                string method_name = (string)method.GetType().GetProperty("Name").GetValue(method, null);
                 Debug.Log("clear_event" + method_name);
                 clearEvent = clearEvent - (del as RewardVideoComplete);
             }
@@ -491,9 +491,9 @@ public class Mediation : MonoBehaviour
         var stackTrace = new StackTrace(true);
         var stackFrame = stackTrace.GetFrame(1);
         var methodInfo = stackFrame.GetMethod();
-        string ss = _str + methodInfo.DeclaringType.FullName + "->" + methodInfo.Name;
-        UnityEngine.Debug.Log(ss);
-        return ss;
+        string message = _str + methodInfo.DeclaringType.FullName + "->" + methodInfo.Name;
+        UnityEngine.Debug.Log(message);
+        return message;
     }
 
     public static bool RewardADIsLoaded()

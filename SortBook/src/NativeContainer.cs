@@ -21,11 +21,11 @@ public class NativeContainer : MonoBehaviour
     {
         Vector2 v = rectTransform.anchoredPosition;
         Debug.Log(rectTransform.rect.xMin + ", " + rectTransform.rect.yMin);
-        var y = canvas.rect.width / 2 + (rectTransform.anchoredPosition.x + rectTransform.rect.xMin);
-        var x = canvas.rect.height / 2 - (v.y - rectTransform.rect.yMin);
-        Debug.Log(y + ", " + x);
-        var a = y / canvas.rect.width;
-        var b = x / canvas.rect.height;
+        var x = canvas.rect.width / 2 + (rectTransform.anchoredPosition.x + rectTransform.rect.xMin);
+        var y = canvas.rect.height / 2 - (v.y - rectTransform.rect.yMin);
+        Debug.Log(x + ", " + y);
+        var xRatio = x / canvas.rect.width;
+        var yRatio = y / canvas.rect.height;
     }
 
     private void Start()
@@ -51,8 +51,8 @@ public class NativeContainer : MonoBehaviour
 
     public void LoadNative()
     {
-        float w = (rectTransform.rect.width * 1f) / (canvas.rect.width);
-        float h = (rectTransform.rect.height * 1f) / (canvas.rect.height);
+        float w = rectTransform.rect.width / canvas.rect.width;
+        float h = rectTransform.rect.height / canvas.rect.height;
         w = w * APSDK.getDeviceScreenSize()[0];
         h = h * APSDK.getDeviceScreenSize()[1];
         APSDK.loadNativeAD(slotId, (int)w, (int)h);
@@ -73,15 +73,15 @@ public class NativeContainer : MonoBehaviour
 
         Vector2 v = rectTransform.anchoredPosition;
         Debug.Log(rectTransform.rect.xMin + ", " + rectTransform.rect.yMin);
-        var y = canvas.rect.width / 2 + (rectTransform.anchoredPosition.x + rectTransform.rect.xMin);
-        var x = canvas.rect.height / 2 - (v.y - rectTransform.rect.yMin);
+        var x = canvas.rect.width / 2 + (rectTransform.anchoredPosition.x + rectTransform.rect.xMin);
+        var y = canvas.rect.height / 2 - (v.y - rectTransform.rect.yMin);
 
-        var a = y / canvas.rect.width; // x  ratio
-        var b = x / canvas.rect.height;//  y ratio
-        var screenX = (int)(a * screenWidth);  //坐标
-        var screenY = Mathf.Abs((int)(b * screenHeight));  //坐标
-        float w = (rectTransform.rect.width * 1f) / (canvas.rect.width);
-        float h = (rectTransform.rect.height * 1f) / (canvas.rect.height);
+        var xRatio = x / canvas.rect.width; // x  ratio
+        var yRatio = y / canvas.rect.height;//  y ratio
+        var screenX = (int)(xRatio * screenWidth);  //坐标
+        var screenY = Mathf.Abs((int)(yRatio * screenHeight));  //坐标
+        float w = rectTransform.rect.width / canvas.rect.width;
+        float h = rectTransform.rect.height / canvas.rect.height;
         var screenScaleWidth = (int)(w * screenWidth);
         var screenScaleHeight = (int)(h * screenHeight);
         if (slotId == "WAXJWQyE")

@@ -14,7 +14,7 @@ namespace I2.Loc
 			{
 				return;
 			}
-			string translation = LocalizationManager.GetTranslation("Color/Red", true, 0, true, false, null, null);
+			string translation = LocalizationManager.GetTranslation("Color/Red");
 			Localize.MainTranslation = Localize.MainTranslation.Replace("{PLAYER_COLOR}", translation);
 		}
 	}

@@ -25,7 +25,7 @@ namespace I2.Loc
 		public void SetLanguage( string LangName )
 		{
 			// An unknown name leaves the current language unchanged.
-			if (LocalizationManager.HasLanguage(LangName, true, true, true))
+			if (LocalizationManager.HasLanguage(LangName))
 				LocalizationManager.CurrentLanguage = LangName;
 		}
 	}
