@@ -27,21 +27,20 @@ public class PlayerAsset : MonoBehaviour
 
     internal void RollingMoney(int added,bool close = false)
     {
-        int f = SaveData.playerData.Money;
-        int s = added;
+        int shownMoney = SaveData.playerData.Money;
 
-        SaveData.playerData.AddMoney(s);
+        SaveData.playerData.AddMoney(added);
 
-        float t = 0;
+        float soundTimer = 0;
         AudioPlayer.instance.PlayMoneyRolling();
-        DOTween.To(() => f, x => f = x, SaveData.playerData.Money, 0.8f).OnUpdate(() => {
-            t += Time.deltaTime;
-            if(t > 0.1f)
+        DOTween.To(() => shownMoney, x => shownMoney = x, SaveData.playerData.Money, 0.8f).OnUpdate(() => {
+            soundTimer += Time.deltaTime;
+            if(soundTimer > 0.1f)
             {
                 AudioPlayer.instance.PlayMoneyRolling();
-                t = 0;
+                soundTimer = 0;
             }
-            money.text = f.ToString();
+            money.text = shownMoney.ToString();
 
         }).OnComplete(()=> 
         {

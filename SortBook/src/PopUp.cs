@@ -20,10 +20,10 @@ public class PopUp : MonoBehaviour
 
     }
 
-    internal static void ShowTips(string c)
+    internal static void ShowTips(string message)
     {
         var go = UnityEngine.Object.Instantiate(Resources.Load("GameTips/Tip")) as GameObject;
-        go.GetComponent<PopUpTipsUI>().setMessage( c);
+        go.GetComponent<PopUpTipsUI>().setMessage( message);
 
     }
 

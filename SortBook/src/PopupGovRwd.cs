@@ -49,8 +49,8 @@ public class PopupGovRwd : MonoBehaviour
         string titleStr = I2.Loc.LocalizationManager.GetTermTranslation("label_messageTitle2");
         // The integer Random.Range excludes its upper bound, so the index lies between 0 and
         // Count-1, and the name list must hold at least one entry.
-        int numId = Random.Range(0, PeopleNameSet.Instance._Names.Count);
-        string nameStr = PeopleNameSet.Instance._Names[numId].ToString();
+        int nameIndex = Random.Range(0, PeopleNameSet.Instance._Names.Count);
+        string nameStr = PeopleNameSet.Instance._Names[nameIndex].ToString();
         // Both titles use the same random name, so the closed and opened states show the same
         // sender.
         titleOpen.text = string.Format(titleStr, nameStr);

@@ -89,18 +89,18 @@ public class PopupSetting : MonoBehaviour
     }
     public void OnClickChangeLanguage()
     {
-        var dateTimeKeys = I2.Loc.LocalizationManager.GetAllLanguages();
+        var languages = I2.Loc.LocalizationManager.GetAllLanguages();
 
         // Moves to the next language after the current one and wraps at the end. With [English,
         // French, German] and German current, index 3 equals Count and becomes 0, so English is
         // chosen. If the current language is not in the list, nothing changes.
-        for (int i = 0; i < dateTimeKeys.Count; i++)
+        for (int i = 0; i < languages.Count; i++)
         {
-            if (dateTimeKeys[i] == I2.Loc.LocalizationManager.CurrentLanguage)
+            if (languages[i] == I2.Loc.LocalizationManager.CurrentLanguage)
             {
                 int index = i + 1;
-                if (index == dateTimeKeys.Count) index = 0;
-                I2.Loc.LocalizationManager.CurrentLanguage = dateTimeKeys[index];
+                if (index == languages.Count) index = 0;
+                I2.Loc.LocalizationManager.CurrentLanguage = languages[index];
                 break;
             }
         }

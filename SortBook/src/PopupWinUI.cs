@@ -30,8 +30,8 @@ public class PopupWinUI : MonoBehaviour
 
         string content = getBubbleContent();
         string moneyStr = curLevelGetMoney();
-        int level = Context.CurLevelFee();
-        string feeStr = $"$ {level}";
+        int fee = Context.CurLevelFee();
+        string feeStr = $"$ {fee}";
         var name = Context.CurPeopleNames[0];
         receiver.text = string.Format(I2.Loc.LocalizationManager.GetTermTranslation("label_receiver"), name);
         _popup.Data.SetLabelsTexts(new string[] { content, moneyStr, feeStr });
@@ -55,8 +55,8 @@ public class PopupWinUI : MonoBehaviour
     {
         Level curLevel = Context.GetCurLevel();
         // Picks a random bubble from the level's book data, which must not be empty.
-        int bI = UnityEngine.Random.Range(0, curLevel.bookUIData.Count);
-        return curLevel.bookUIData[bI].accountBubble.ToString();
+        int bubbleIndex = UnityEngine.Random.Range(0, curLevel.bookUIData.Count);
+        return curLevel.bookUIData[bubbleIndex].accountBubble.ToString();
     }
     void backMainUI()
     {

@@ -115,8 +115,8 @@ public class SaveData
     public static void WatchedAd()
     {
         var since = (TimeValidator.Instance.GetRealTime()).ToString();
-        int miniuteInterval = RemoteSettingHandler.GetRemoteSettingINT(RemoteSettingHandler.InterstitialAdInterval, 3 * 60);
-        var update = Convert.ToDateTime(since).AddSeconds(miniuteInterval);
+        int intervalSeconds = RemoteSettingHandler.GetRemoteSettingINT(RemoteSettingHandler.InterstitialAdInterval, 3 * 60);
+        var update = Convert.ToDateTime(since).AddSeconds(intervalSeconds);
         showInterstitialFlag = update.ToString();
     }
 

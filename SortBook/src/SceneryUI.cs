@@ -35,8 +35,8 @@ public class SceneryUI : MonoBehaviour
     public void OrderLayer()
     {
         var amount = transform.childCount;
-        int id = -1;
-        int layerVoID = 1;
+        int layerOrder = -1;
+        int id = 1;
 
         for (int i = 0; i < amount; i++)
         {
@@ -44,14 +44,14 @@ public class SceneryUI : MonoBehaviour
             {
 
                 var t = transform.GetChild(i).GetComponent<UpgradeThing>();
-                t.SetLayerOrder(id);
-                id -= layerInterval;
-                t.SetId(layerVoID);
+                t.SetLayerOrder(layerOrder);
+                layerOrder -= layerInterval;
+                t.SetId(id);
             }
             catch (Exception)
             {
             }
-            layerVoID += 1;
+            id += 1;
 
         }
     }
@@ -129,8 +129,7 @@ public class SceneryUI : MonoBehaviour
             lastDecoID = cur;
             var t = getNewDecoration(cur,moneyLvUp);//找新的裝潢
             t.LevelUp();
-            Vector3 pos = t.transform.position;
-            showEffect(t, pos);
+            showEffect(t, t.transform.position);
         }
 
 

@@ -8,15 +8,15 @@ using UnityEngine.UI;
 public class ShowSensitive : MonoBehaviour
 {
     [SerializeField] Slider slider;
-    Text t;
+    Text label;
     void Awake()
     {
         // Requires a Text on the same GameObject.
-        t = GetComponent<Text>();
+        label = GetComponent<Text>();
     }
     public void Show()
     {
-        t.text = string.Format("Sensitive:{0}", slider.value);
+        label.text = string.Format("Sensitive:{0}", slider.value);
     }
     
 }

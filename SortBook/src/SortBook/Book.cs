@@ -29,14 +29,14 @@ public class Book
         /// Zero until SetCombined sets it to 1; only this class can set it and nothing here clears
         /// it, so a combined book stays combined.
         /// </summary>
-        private int flag;
+        private int combined;
         public void SetCombined()
         {
-            flag = 1;
+            combined = 1;
         }
         public bool IfCombined()
         {
-            return flag == 1;
+            return combined == 1;
         }
         /// <summary>
         /// 获取序号
@@ -91,11 +91,11 @@ public class Book
             // Needs a right neighbour, because Right() is null at the shelf's end. For example,
             // IDs 4 then 5 with both Reversed at 1 and the same series and group give true, while
             // IDs 4 then 6 give false.
-            bool aa =Right().ID - ID == 1;
-            bool bb = Right().Reversed == 1 && Reversed == 1;
-            bool cc = Right().m_bookSeries == m_bookSeries;
-            bool dd = Right().Group == Group;
-            return aa && bb && cc&&dd;
+            bool consecutive =Right().ID - ID == 1;
+            bool reversed = Right().Reversed == 1 && Reversed == 1;
+            bool series = Right().m_bookSeries == m_bookSeries;
+            bool group = Right().Group == Group;
+            return consecutive && reversed && series&&group;
         }
         /// <summary>
         /// 与左侧的书可以连续
@@ -103,11 +103,11 @@ public class Book
         /// <returns></returns>
         public virtual bool IfContinuousLeft()
         {
-            bool aa = ID - Left().ID == 1;
-            bool bb = Left().Reversed == 1 && Reversed == 1;
-            bool cc = Left().m_bookSeries == m_bookSeries;
-            bool dd = Left().Group == Group;
-            return aa && bb && cc && dd;
+            bool consecutive = ID - Left().ID == 1;
+            bool reversed = Left().Reversed == 1 && Reversed == 1;
+            bool series = Left().m_bookSeries == m_bookSeries;
+            bool group = Left().Group == Group;
+            return consecutive && reversed && series && group;
         }
         /// <summary>
         /// 与右侧的书不连续或者重复

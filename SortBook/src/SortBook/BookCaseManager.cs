@@ -63,13 +63,13 @@ namespace SortBook
         {
             int day = SaveData.playerData.CurDay;
 
-            List<Book> tmp = null;
+            List<Book> levelBooks = null;
             Mathf.Clamp(day % (LevelEntities.Instance.BigLevels.Count + 1), 1, LevelEntities.Instance.BigLevels.Count);
-            tmp = Context.GetCurLevelBooksData();
-            tmp.Shuffle();
+            levelBooks = Context.GetCurLevelBooksData();
+            levelBooks.Shuffle();
 
-            books = tmp;  //为书架赋值 书籍数据
-            int length = tmp.Count;  //书架书籍数据长度
+            books = levelBooks;  //为书架赋值 书籍数据
+            int length = levelBooks.Count;  //书架书籍数据长度
             //洗牌直到不会连续出现
             for (int i = 0, m = length; i < m; i++)
             {
@@ -87,7 +87,7 @@ namespace SortBook
                 }
             }
 
-            genGrids(tmp);
+            genGrids(levelBooks);
         }
 
         private void genGrids(List<Book> t)
@@ -98,9 +98,9 @@ namespace SortBook
             float lastTimeWidth = 0f;
             for (int i = 0; i < length; i++)
             {
-                float _x = books[i].bookWidth;
-                grids.Add(new Grid() { position = new Vector3(lastTimeWidth + _x / 2, 0, 0), Width = _x });
-                lastTimeWidth += _x;
+                float width = books[i].bookWidth;
+                grids.Add(new Grid() { position = new Vector3(lastTimeWidth + width / 2, 0, 0), Width = width });
+                lastTimeWidth += width;
             }
 
             int gLength = grids.Count;
@@ -120,38 +120,38 @@ namespace SortBook
 
         int CheckContinuous()
         {
-            int p = 0;
-            int t = 0;
-            while (books[t].Right() != null)
+            int joins = 0;
+            int index = 0;
+            while (books[index].Right() != null)
             {
-                if (books[t].IfContinuousRight())
+                if (books[index].IfContinuousRight())
                 {
-                    p++;
-                    t++;
-                    if (t == books.Count - 1)
+                    joins++;
+                    index++;
+                    if (index == books.Count - 1)
                     {
-                        if (p > 0)  //到达最右侧索引且含有连续（之前的逻辑需要遇到断开后连续结算，此处处理最右侧）
+                        if (joins > 0)  //到达最右侧索引且含有连续（之前的逻辑需要遇到断开后连续结算，此处处理最右侧）
                         {
-                            books[t - p].GroupCount = p + 1;
-                            BooksUIManager.Instance.GetBookUI(books[t - p]).SetMark(p + 1);
-                            checkGiveCombineRwd(t - p, p + 1);
+                            books[index - joins].GroupCount = joins + 1;
+                            BooksUIManager.Instance.GetBookUI(books[index - joins]).SetMark(joins + 1);
+                            checkGiveCombineRwd(index - joins, joins + 1);
                         }
                     }
                 }
                 else
                 {
-                    if (p > 0)
+                    if (joins > 0)
                     {
-                        books[t - p].GroupCount = p + 1;
-                        BooksUIManager.Instance.GetBookUI(books[t - p]).SetMark(p + 1);
-                        checkGiveCombineRwd(t - p, p + 1);
+                        books[index - joins].GroupCount = joins + 1;
+                        BooksUIManager.Instance.GetBookUI(books[index - joins]).SetMark(joins + 1);
+                        checkGiveCombineRwd(index - joins, joins + 1);
                     }
-                    t++;
-                    p = 0;
+                    index++;
+                    joins = 0;
                 }
             }
 
-            return p;
+            return joins;
         }
 
         /// <summary>
@@ -386,8 +386,7 @@ namespace SortBook
             Book left = current.Left();
             if (left != null && current.IfContinuousLeft())  //左侧存在，且可以继续遍历
             {
-                Book next = left;
-                choose = books.IndexOf(next);  //确定小索引即获得上一级数据，此索引应在左侧
+                choose = books.IndexOf(left);  //确定小索引即获得上一级数据，此索引应在左侧
 
                 lookForLeftStartIndex(ref choose);
             }
@@ -450,9 +449,9 @@ namespace SortBook
         private List<Book> GetNearestGroupOnTheRight()
         {
             List<Book> l = new List<Book>();
-            int newHandlindSelectedLastIndex = handlingGroup.Count - 1;
-            int newHandlindSelectedFirstIndex = books.IndexOf(handlingGroup[newHandlindSelectedLastIndex]);  //检测新的handling对象的最后一个数据位置
-            int nearestIndex = newHandlindSelectedFirstIndex + 1;
+            int lastInGroup = handlingGroup.Count - 1;
+            int newHandlindSelectedLastIndex = books.IndexOf(handlingGroup[lastInGroup]);  //检测新的handling对象的最后一个数据位置
+            int nearestIndex = newHandlindSelectedLastIndex + 1;
             if (nearestIndex < books.Count)
             {
                 l.Add(books[nearestIndex]);
@@ -468,11 +467,11 @@ namespace SortBook
 
         private void CheckIfWin()
         {
-            int continuousCount = 0;
+            int index = 0;
             int normalBookCount = 0;
-            for (; books[continuousCount].Right() != null; continuousCount++)
+            for (; books[index].Right() != null; index++)
             {
-                if (books[continuousCount].IfNotContinuous())
+                if (books[index].IfNotContinuous())
                 {
                     normalBookCount++;
                 }

@@ -155,9 +155,9 @@ namespace SortBook
             }
 
             // 資料取得
-            var h = data.uiInfo;
-            var titleName = h.uiNames;
-            var titleNormal = h.uiTitles;
+            var uiInfo = data.uiInfo;
+            var titleName = uiInfo.uiNames;
+            var titleNormal = uiInfo.uiTitles;
 
             // 設定名子 以及標題
             if (BNameMesh != null)
@@ -168,14 +168,14 @@ namespace SortBook
 
             // The style and ceiling sprites are replaced only when the data supplies them;
             // otherwise the prefab's sprites stay.
-            if (h.style != null)
+            if (uiInfo.style != null)
             {
-                skinRender.sprite = h.style;
+                skinRender.sprite = uiInfo.style;
             }
 
-            if (h.ceiling != null)
+            if (uiInfo.ceiling != null)
             {
-                ceilingRender.sprite = h.ceiling;
+                ceilingRender.sprite = uiInfo.ceiling;
             }
         }
 
@@ -424,8 +424,7 @@ namespace SortBook
                 // lightTarget sits half a unit below the grid and half a width to the right per
                 // extra book, the middle of an even-width run, e.g. width 1 and length 3 put it 1
                 // unit to the right.
-                float w = data.bookWidth; 
-                BooksUIManager.Instance.ShowLight(lightTarget, w, Height, length);
+                BooksUIManager.Instance.ShowLight(lightTarget, data.bookWidth, Height, length);
 
                 // 設定音效
 				if (length > 1 && length <= 4)
@@ -474,7 +473,7 @@ namespace SortBook
             mark = UnityEngine.Object.Instantiate(Prefab_Mark, _light);
             
             int idx = SetMarkIndex();
-            mark.GetComponent<SpriteRenderer>().color = ColorExtension.HexToColor(markColors[idx]);
+            mark.GetComponent<SpriteRenderer>().color = markColors[idx].HexToColor();
 
             mark.transform.localPosition = Vector3.zero;
 
@@ -502,16 +501,15 @@ namespace SortBook
             moneyEffect.SetMoney("$" + rwd.ToString(), pos);
         }
 
-        internal void ShowMoneyEffect(int v)
+        internal void ShowMoneyEffect(int amount)
         {
             // Each call makes a new effect parented to this book.
             moneyEffect = Instantiate(Resources.Load<MoneyEffect>("Effect/Money/Money"), transform);
-            var rwd = v;
             var pos = transform.position;
             // The int overload excludes its upper bound, so offsetY is -1 or 0 and the text
             // appears at y 3.22 or 2.22.
             float offsetY = UnityEngine.Random.Range(-1, 1);
-            moneyEffect.SetMoney("$" + rwd.ToString(), new Vector3(pos.x, 2.22f - offsetY, pos.z));
+            moneyEffect.SetMoney("$" + amount.ToString(), new Vector3(pos.x, 2.22f - offsetY, pos.z));
         }
 
         // 清除光
