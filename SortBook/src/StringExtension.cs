@@ -7,7 +7,7 @@ public static class StringExtension
 {
     public static string AddNewLine(this string ori)
     {
-        List<char> _temp = new List<char>();
+        List<char> result = new List<char>();
 
         char[] chars = ori.ToCharArray();
 
@@ -16,7 +16,7 @@ public static class StringExtension
         bool IfHtml = false;
         for (int i = 0; i < count; i++)
         {
-            _temp.Add(chars[i]);
+            result.Add(chars[i]);
 
             if (chars[i] == '<')
             {
@@ -28,10 +28,10 @@ public static class StringExtension
             }
             if (!IfHtml && chars[i] != '>')
             {
-                _temp.Add('\n');
+                result.Add('\n');
             }
         }
 
-        return new string(_temp.ToArray());
+        return new string(result.ToArray());
     }
 }

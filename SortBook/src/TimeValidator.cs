@@ -48,7 +48,7 @@ public class TimeValidator : MonoBehaviour
         if (FindObjectOfType<TimeValidator>() == null)
         {
             GameObject game = new GameObject(ObJ_NAME);
-            TimeValidator remote = game.AddComponent<TimeValidator>();
+            game.AddComponent<TimeValidator>();
             // Without this, the object and any pending check would be destroyed on the next scene
             // change.
             DontDestroyOnLoad(game);

@@ -55,26 +55,26 @@ public class ToolBookData : BookUIData
     /// </summary>
     public override string GetTitle(int index, int totalCount)
     {
-        string name = string.Empty;
+        string title = string.Empty;
         if(titles.Length != 0 && titles.Length != 2)
         {
             switch(getTitleType)
             {
                 case RetriveStringType.Order:
-                    name = titles[index];
+                    title = titles[index];
                     break;
                 case RetriveStringType.Random:
-                    name = GetChoosedTitles()[index];
+                    title = GetChoosedTitles()[index];
                     break;
             }
-            name = name.AddNewLine();
-            name = $"<color={titleColors[0].ToRGBHex()}>{name}</color>";
+            title = title.AddNewLine();
+            title = $"<color={titleColors[0].ToRGBHex()}>{title}</color>";
         }
         else if(titles.Length !=0  && titles.Length == 2)
         {
-            name = titles[curStyle].AddNewLine();
-            name = $"<color={titleColors[0].ToRGBHex()}>{name}</color>";
+            title = titles[curStyle].AddNewLine();
+            title = $"<color={titleColors[0].ToRGBHex()}>{title}</color>";
         }
-        return name;
+        return title;
     }
 }

@@ -107,21 +107,21 @@ public class UpgradeUIObj : UpgradeThing
 
         if(!wall_Floor)
         {
-            t.transform.localScale = Vector3.one * 0;
+            t.localScale = Vector3.one * 0;
         }
         else
         {
             targetScale = 1.2f;
-            t.transform.localScale = Vector3.one ;
+            t.localScale = Vector3.one ;
         }
 
 
         if (!showAnim)
         {
-            t.transform.localScale = Vector3.one;
+            t.localScale = Vector3.one;
         }
         else
-            t.transform.DOScale(Vector3.one * targetScale, 0.7f).SetEase(Ease.OutElastic).OnComplete(() => { t.transform.localScale = Vector3.one; });
+            t.DOScale(Vector3.one * targetScale, 0.7f).SetEase(Ease.OutElastic).OnComplete(() => { t.localScale = Vector3.one; });
     }
 
     public override void SetLayerOrder(int firstLayer)

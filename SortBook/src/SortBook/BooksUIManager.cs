@@ -285,11 +285,11 @@ namespace SortBook
             AudioPlayer.instance.PlayPlaceBook();
 
             Vector3 groupTop = pickingUp[0].Top;
-            float titleWidth = pickingUp[0].Width;
+            float bookWidth = pickingUp[0].Width;
             // The effect point is the first book's top shifted half a width per extra book, the
             // middle of an even-width group, e.g. width 1 and three books give a point 1 unit to
             // the right.
-            Vector3 pickingGroupCenter = groupTop + Vector3.right * (titleWidth / 2f * (n - 1)); 
+            Vector3 pickingGroupCenter = groupTop + Vector3.right * (bookWidth / 2f * (n - 1)); 
             GudongEffect.PlayGudong(pickingGroupCenter);
 
             for (int i = 0; i < n; i++)
@@ -472,9 +472,9 @@ namespace SortBook
 
             if (rightBottomBook != null)
             {
-                List<Book> tmp = BookCaseManager.Instance.HandlingGroup;
+                List<Book> handlingGroup = BookCaseManager.Instance.HandlingGroup;
                 // The last held book is the group's right edge.
-                Book pickingBook = tmp[tmp.Count - 1];
+                Book pickingBook = handlingGroup[handlingGroup.Count - 1];
 
                 BookUI bUI = GetBookUI(pickingBook);
                 var rightTopGrid = BookCaseManager.Instance.Grids[rightBottomBook.IndexOf()];

@@ -100,10 +100,10 @@ namespace SortBook
             }
             else if (Physics.Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, Book))
             {
-                BookUI b = hit.transform.GetComponent<BookUI>();
-                followMouse = b;
+                BookUI touchedBook = hit.transform.GetComponent<BookUI>();
+                followMouse = touchedBook;
                 lastTimeIndex = -1;
-                int pickedIndex = b.IndexOf();
+                int pickedIndex = touchedBook.IndexOf();
                 BookCaseManager.Instance.PickUpGroup(pickedIndex);
             }
         }
